@@ -1,0 +1,63 @@
+using System.Windows.Forms;
+using Sample_Sheet_Generator.DataObjects;
+
+namespace Sample_Sheet_Generator.SampleSheetWizard
+{
+    /// <summary>
+    /// Drives the sample sheet wizard: a new sheet gets instrument and kit steps first, an existing
+    /// sheet opens at run details and the sample table.
+    /// </summary>
+    class SampleSheetWizard
+    {
+        SampleSheet _sheet;
+        public SampleSheet SampleSheet { get { return _sheet; } set { _sheet = value; } }
+
+        #region SHOW
+        public bool Show(SampleSheet sheet, Form owner)
+        {
+            if (sheet != null) _sheet = sheet;
+            else _sheet = new SampleSheet();
+
+            GeneralWizard.GeneralWizardForm wizardForm = new GeneralWizard.GeneralWizardForm();
+
+            wizardForm.Size = new System.Drawing.Size(1000, 800);
+
+            //step 0: select instrument
+            InstrumentSelectForm instrumentSelectForm = new InstrumentSelectForm(_sheet);
+
+            //step 1: select kit
+            WorkflowSelectForm workflowSelect = new WorkflowSelectForm(_sheet);
+
+            //step 2: show header, reads, settings fields
+            SampleSheetInfoForm sampleSheetInfoForm = new SampleSheetInfoForm(_sheet);
+
+            //step 3: sample settings and sample table
+            SampleSheetForm sampleSheetForm = new SampleSheetForm(_sheet);
+
+
+            // Only a new sheet clears samples on leaving the info step, so editing an existing
+            // sheet keeps its sample rows.
+            sampleSheetInfoForm.ClearSamplesOnNext = sheet == null;
+
+            // Panel order is the step order, so the first two steps are added only for a new
+            // sheet.
+            if (sheet == null)
+            {
+                wizardForm.WizardPanels.Add(instrumentSelectForm);
+                wizardForm.WizardPanels.Add(workflowSelect);
+            }
+            wizardForm.WizardPanels.Add(sampleSheetInfoForm);
+            wizardForm.WizardPanels.Add(sampleSheetForm);
+
+            // Show is modeless and returns at once, so the result never reflects what the user did
+            // in the wizard.
+            wizardForm.Show();
+
+            wizardForm.Owner = owner;
+
+
+            return false;
+        }
+        #endregion
+    }
+}
