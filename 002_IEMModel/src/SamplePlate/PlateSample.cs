@@ -35,10 +35,10 @@ namespace IEM.Model.SamplePlate
 			{
 				if (Plate.IndexKit.IsPrePlated)
 					AddField(SampleFieldFactory.CreateField(SampleFieldType.IndexPlateWell));
-				AddField(SampleFieldFactory.CreateField(SampleFieldType.Index1_I7_ID, isEditable: !Plate.IndexKit.IsPrePlated));
+				AddField(SampleFieldFactory.CreateField(SampleFieldType.Index1_I7_ID, editable: !Plate.IndexKit.IsPrePlated));
 			}
 			if (Plate.IndexReads == 2)
-				AddField(SampleFieldFactory.CreateField(SampleFieldType.Index2_I5_ID, isEditable: !Plate.IndexKit.IsPrePlated));
+				AddField(SampleFieldFactory.CreateField(SampleFieldType.Index2_I5_ID, editable: !Plate.IndexKit.IsPrePlated));
 
 			AddField(SampleFieldFactory.CreateField(SampleFieldType.SampleProject));
 			AddField(SampleFieldFactory.CreateField(SampleFieldType.SampleDescription));

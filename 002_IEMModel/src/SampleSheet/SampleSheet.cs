@@ -519,9 +519,9 @@ namespace IEM.Model.SampleSheet
       int numberOfLanes = 1;
       switch(Instrument)
       {
-        case InstrumentType.HiSeq2000:
-        case InstrumentType.HiSeq1500:
-        case InstrumentType.HiSeq2500:
+        case InstrumentType.HiSeq1000_2000:
+        case InstrumentType.HiSeq1500_2500:
+        case InstrumentType.HiSeq3000_4000:
           numberOfLanes = 8;
           break;
         case InstrumentType.NovaSeq:
