@@ -61,7 +61,7 @@ namespace Sample_Sheet_Generator
         /// With no index reads the cycle count is left out: PlateExtension "X" gives "X0.plt", and
         /// 2 reads with 8 index cycles give "X28.plt".
         /// </summary>
-        public static string GetPlateExtension(SampleSheetCommon.DataObjects.SamplePrepKit spk, int numIndexReads)
+        public static string GetPlateExtension(IEM.Model.Kits.IndexKit spk, int numIndexReads)
         {
             string ext = spk.PlateExtension;
 
@@ -70,13 +70,13 @@ namespace Sample_Sheet_Generator
             else
                 return ext + numIndexReads + spk.IndexCycles + ".plt";
         }
-        public static string GetPlateExtension(Sample_Sheet_Generator.DataObjects.Plate plate)
+        public static string GetPlateExtension(IEM.Model.SamplePlate.Plate plate)
         {
-            return GetPlateExtension(plate.SamplePrepKit, plate.IndexReads);
+            return GetPlateExtension(plate.IndexKit, plate.IndexReads);
         }
-        public static string GetPlateExtension(Sample_Sheet_Generator.DataObjects.SampleSheet sheet)
+        public static string GetPlateExtension(IEM.Model.SampleSheet.SampleSheet sheet)
         {
-            return GetPlateExtension(sheet.SamplePrepKit, sheet.IndexReads);
+            return GetPlateExtension(sheet.IndexKit, sheet.IndexReads);
         }
         public static Settings Load(string filepath)
         {
@@ -87,8 +87,8 @@ namespace Sample_Sheet_Generator
             {
                 XmlSerializer xml = new XmlSerializer(typeof(Settings));
                 Settings obj = xml.Deserialize(stream) as Settings;
-                // Loading also makes the stored manifest folder the one SampleSheetCommon uses.
-                SampleSheetCommon.Statics.ManifestRepository = obj.ManifestRepository;
+                // Loading also makes the stored manifest folder the one IEM.Model uses.
+                IEM.Model.Statics.ManifestRepository = obj.ManifestRepository;
 
                 return obj;
             }

@@ -73,6 +73,20 @@ namespace IEM.Model.Application
             };
         }
 
+        /// <summary>
+        /// The HiSeq definition a sheet holds until an application is picked: every installed
+        /// prep kit is compatible.
+        /// </summary>
+        public static ApplicationDefinition ConstructCASAVADefinition()
+        {
+            ApplicationDefinition application = new ApplicationDefinition();
+            application.Name = "HiSeq";
+            application.WorkflowName = "HiSeq";
+            application.Category = "HiSeq";
+            application.CompatibleSamplePrepKits = Kits.SamplePrepKit.AllKits.Keys.ToList();
+            return application;
+        }
+
         public override string ToString()
         {
             if (Name != null)

@@ -72,6 +72,12 @@ namespace IEM.Model.SampleSheet
       set;
     } = "";
 
+    public string ProjectName
+    {
+      get;
+      set;
+    } = "";
+
     public string Application
     {
       get;

@@ -8,14 +8,9 @@ using Sample_Sheet_Generator.GeneralWizard;
 
 using IEM.Model.SamplePlate;
 using IEM.Model.SampleSheet;
-using IEM.Model.Validation;
 using SourceGrid2;
-using CellContexts;
-using SourceGrid2.Conditions;
 using UIElements;
 using IEM.Model.Kits;
-using IEM.Model.BundleDefinition;
-using Std.Generator;
 
 namespace Sample_Sheet_Generator.NewPlateWizard
 {

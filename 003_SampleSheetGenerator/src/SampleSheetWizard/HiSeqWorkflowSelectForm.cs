@@ -102,7 +102,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         /// <returns></returns>
         public override bool NextPressed()
         {
-            if (_sheet.Instrument == InstrumentType.HiSeq3000or4000 &&
+            if (_sheet.Instrument == InstrumentType.HiSeq3000_4000 &&
                 _sheet != null && _sheet.Workflow != null)
             {
                 // SingleOrDefault returns null when no label matches and throws

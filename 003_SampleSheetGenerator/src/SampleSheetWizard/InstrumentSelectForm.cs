@@ -1,7 +1,8 @@
 using System;
 using System.Windows.Forms;
-using Sample_Sheet_Generator.DataObjects;
-using SampleSheetCommon.DataObjects;
+using IEM.Model;
+using IEM.Model.Application;
+using IEM.Model.SampleSheet;
 using Sample_Sheet_Generator.GeneralWizard;
 using System.Reflection;
 using UIElements;
@@ -65,11 +66,11 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
     /// </summary>
     public override bool NextPressed()
     {
-      // Anything not marked as MiSeq is treated as HiSeq.
-      _sheet.Instrument = buttonMiSeq.Selected ? InstrumentType.MiSeq : InstrumentType.HiSeq;
+      // Anything not marked as MiSeq is treated as HiSeq; the HiSeq page then picks the model.
+      _sheet.Instrument = buttonMiSeq.Selected ? InstrumentType.MiSeq : InstrumentType.HiSeq3000_4000;
 
       // HiSeq sheets use the CASAVA workflow
-      if (_sheet.Instrument == InstrumentType.HiSeq)
+      if (_sheet.Instrument.IsHiSeq())
       {
         // A HiSeq sheet gets the CASAVA workflow and its application is cleared; a MiSeq sheet
         // keeps whatever workflow and application it already had.

@@ -41,7 +41,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             // radio buttons on first display.
             if (!_sheet.Instrument.IsHiSeq())
             {
-                _sheet.Instrument = IEM.Model.InstrumentType.HiSeq3000or4000;
+                _sheet.Instrument = IEM.Model.InstrumentType.HiSeq3000_4000;
             }
             NextButton.Enabled = true;
         }
@@ -68,17 +68,17 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         {
             if (rb4k3k.Checked)
             {
-                _sheet.Instrument = IEM.Model.InstrumentType.HiSeq3000or4000;
+                _sheet.Instrument = IEM.Model.InstrumentType.HiSeq3000_4000;
             }
 
             if (rb2k52k.Checked)
             {
-                _sheet.Instrument = IEM.Model.InstrumentType.HiSeq1500or2500;
+                _sheet.Instrument = IEM.Model.InstrumentType.HiSeq1500_2500;
             }
 
             if (rb1k51k.Checked)
             {
-                _sheet.Instrument = IEM.Model.InstrumentType.HiSeq1000or2000;
+                _sheet.Instrument = IEM.Model.InstrumentType.HiSeq1000_2000;
             }
         }
 

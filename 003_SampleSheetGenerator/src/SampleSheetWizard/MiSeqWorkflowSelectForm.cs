@@ -13,7 +13,6 @@ using IEM.Model.Kits;
 using UIElements;
 using System.Reflection;
 using Sample_Sheet_Generator.Properties;
-using Std;
 
 namespace Sample_Sheet_Generator.SampleSheetWizard
 {

@@ -13,7 +13,6 @@ using IEM.Model.Kits;
 using UIElements;
 using System.Reflection;
 using Sample_Sheet_Generator.Properties;
-using Std;
 
 namespace Sample_Sheet_Generator.SampleSheetWizard
 {
@@ -107,7 +106,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         /// <returns></returns>
         public override bool ShouldSkip()
         {
-            return _sheet.Instrument != InstrumentType.NextSeq;
+            return _sheet.Instrument != InstrumentType.NextSeq_MiniSeq;
         }
 
         /// <summary>

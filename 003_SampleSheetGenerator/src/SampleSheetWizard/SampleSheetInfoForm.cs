@@ -4,9 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Sample_Sheet_Generator.DataObjects;
-using SampleSheetCommon;
-using SampleSheetCommon.DataObjects;
+using IEM.Model;
+using IEM.Model.Application;
+using IEM.Model.Kits;
+using IEM.Model.SampleSheet;
 using Sample_Sheet_Generator.GeneralWizard;
 namespace Sample_Sheet_Generator.SampleSheetWizard
 {
@@ -29,7 +30,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         /// checkValidity and updateCustomFields index this map directly, so every parameter must
         /// have an entry before either runs.
         /// </summary>
-        private Dictionary<WorkflowSettingsParamater, Control> workflowSpecificControls = new Dictionary<WorkflowSettingsParamater, Control>();
+        private Dictionary<WorkflowSettingsParameter, Control> workflowSpecificControls = new Dictionary<WorkflowSettingsParameter, Control>();
         private GroupBox groupBox1;
         private DateTimePicker dtpDate;
         private TextBox tbDescription;
@@ -99,22 +100,22 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         {
             if (_loading)
                 return true;
-            foreach (WorkflowSettingsParamater param in _sheet.WorkflowSettings.Parameters)
+            foreach (WorkflowSettingsParameter param in _sheet.WorkflowSettings.Parameters)
             {
                 //Figure out if we do not have an entry in the dictionary, if so add one
                 if (!_sheet.WorkflowSettings.ParamsDictionary.ContainsKey(param))
                     _sheet.WorkflowSettings.ParamsDictionary.Add(param, "");
                 Control ctrl = workflowSpecificControls[param];
 
-                if (param.Type == WorkflowSettingsParamaterType.String || param.Type == WorkflowSettingsParamaterType.Int)
+                if (param.Type == WorkflowSettingsParameterType.String || param.Type == WorkflowSettingsParameterType.Sequence)
                 {
                     _sheet.WorkflowSettings.ParamsDictionary[param] = (ctrl as TextBox).Text;
                 }
-                else if (param.Type == WorkflowSettingsParamaterType.FilePath)
+                else if (param.Type == WorkflowSettingsParameterType.Path)
                 {
                     _sheet.WorkflowSettings.ParamsDictionary[param] = (ctrl as UIElements.PathBoxWithBrowse).Path;
                 }
-                else if (param.Type == WorkflowSettingsParamaterType.Genome)
+                else if (param.Type == WorkflowSettingsParameterType.Genome)
                 {
                     object o = (ctrl as ComboBox).SelectedItem;
                     // No genome selected leaves the stored value untouched. It only fails
@@ -145,24 +146,16 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
 
         public override bool NextPressed()
         {
-            // Rebuilds the lane layout because the kit or index reads may have changed. HiSeq
-            // always gets 8 empty lanes. Other instruments get one lane. With zero index reads,
-            // that lane starts with a single sample, since there is no index to tell samples
-            // apart.
+            // Rebuilds the samples because the kit or index reads may have changed. HiSeq starts
+            // with no samples. Other instruments with zero index reads start with a single
+            // sample, since there is no index to tell samples apart.
             if (ClearSamplesOnNext)
             {
-                _sheet.Lanes = new List<List<SampleSheetSample>>();
-                if (_sheet.Instrument == InstrumentType.HiSeq)
+                _sheet.Samples = new List<SampleSheetSample>();
+                if (!_sheet.Instrument.IsHiSeq())
                 {
-                    for (int i = 0; i < 8; i++)
-                        _sheet.Lanes.Add(new List<SampleSheetSample>());
-                }
-                else
-                {
-                    _sheet.Lanes.Add(new List<SampleSheetSample>());
-
                     if (_sheet.IndexReads == 0)
-                        _sheet.Lanes[0].Add(new SampleSheetSample(null, _sheet));
+                        _sheet.Samples.Add(new SampleSheetSample(null, _sheet));
                 }
             }
             // Header fields are copied here as well because only the run ID is written on each
@@ -209,32 +202,32 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         private void newAssaySelected()
         {
             if ( ClearSamplesOnNext )
-                _sheet.WorkflowSettings = WorkflowSettingsFactory.ConstructWorkflowSettings(_sheet.Workflow, _sheet.SamplePrepKit, _sheet.Instrument == InstrumentType.HiSeq);
-            workflowSpecificControls = new Dictionary<WorkflowSettingsParamater, Control>();
+                _sheet.WorkflowSettings = WorkflowSettingsFactory.ConstructWorkflowSettings(_sheet.Workflow, _sheet.SamplePrepKit, _sheet.IndexKit);
+            workflowSpecificControls = new Dictionary<WorkflowSettingsParameter, Control>();
             if (_sheet.WorkflowSettings.Parameters.Length > 0)
             {
                 groupBox2.Visible = true;
                 SetBounds(this.Bounds.X, this.Bounds.Y, 865, this.Bounds.Height);
                 tableLayoutPanel1.Controls.Clear();
                 int idx = 0;
-                foreach (WorkflowSettingsParamater param in _sheet.WorkflowSettings.Parameters)
+                foreach (WorkflowSettingsParameter param in _sheet.WorkflowSettings.Parameters)
                 {
                     // Existing values win. A checkbox with no stored value falls back to its
                     // default; everything else starts empty.
                     string val = "";
                     if (_sheet.WorkflowSettings.ParamsDictionary.ContainsKey(param))
                         val = _sheet.WorkflowSettings.ParamsDictionary[param];
-                    else if ( param.Type == WorkflowSettingsParamaterType.Boolean && param.DefaultValueForCheckbox )
+                    else if ( param.Type == WorkflowSettingsParameterType.Bool && param.DefaultValueForCheckbox )
                         val = "1";
                     Panel panel = new Panel();
-                    if (param.Type == WorkflowSettingsParamaterType.String || param.Type == WorkflowSettingsParamaterType.Int)
+                    if (param.Type == WorkflowSettingsParameterType.String || param.Type == WorkflowSettingsParameterType.Sequence)
                     {
                         Label label = new Label();
                         Label required = new Label();
                         required.Text = "*";
 
                         TextBox textBox = null;
-                        if (param.Type == WorkflowSettingsParamaterType.String)
+                        if (param.Type == WorkflowSettingsParameterType.String)
                         { 
                             textBox = new TextBox();
                             textBox.KeyPress += new KeyPressEventHandler(tbPlateID_KeyPress);
@@ -260,7 +253,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
                         if (param.Label.Contains("Folder") || param.Label.Contains("Contaminants") || param.Label.Contains("RNA"))
                             textBox.Tag = new object();
                     }
-                    else if (param.Type == WorkflowSettingsParamaterType.FilePath)
+                    else if (param.Type == WorkflowSettingsParameterType.Path)
                     {
                         UIElements.PathBoxWithBrowse pb = new UIElements.PathBoxWithBrowse();
                         pb.Label = param.Label;
@@ -276,7 +269,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
                         pb.NewButtonPressed += new EventHandler(pb_NewButtonPressed);
                         panel.Size = new Size(panel.Size.Width, panel.Size.Height + 5);
                     }
-                    else if (param.Type == WorkflowSettingsParamaterType.Genome)
+                    else if (param.Type == WorkflowSettingsParameterType.Genome)
                     {
                         Label label = new Label();
                         Label required = new Label();
@@ -284,7 +277,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
 
                         ComboBox cb = new ComboBox();
                         cb.DropDownStyle = ComboBoxStyle.DropDownList;
-                        foreach (Genome genome in Statics.Genomes)
+                        foreach (Genome genome in Genome.AllGenomes)
                             cb.Items.Add(genome.Name);
 
                         panel.Controls.Add(label);
@@ -402,7 +395,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             // The name box starts from the sheet's file name, not its ID.
             tbRunID.Text = _sheet.FileName;
             populateAssayComboBox();
-            if (_sheet.Instrument == InstrumentType.HiSeq)
+            if (_sheet.Instrument.IsHiSeq())
                 labelName.Text = "Sample Sheet Name*";
             else
                 labelName.Text = "Reagent Cartridge Barcode*";
@@ -441,15 +434,15 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         /// </summary>
         private void updateCustomFields()
         {
-            foreach (WorkflowSettingsParamater param in workflowSpecificControls.Keys)
+            foreach (WorkflowSettingsParameter param in workflowSpecificControls.Keys)
             {
                 if (!_sheet.WorkflowSettings.ParamsDictionary.ContainsKey(param))
                     _sheet.WorkflowSettings.ParamsDictionary[param] = "";
-                if (param.Type == WorkflowSettingsParamaterType.Boolean)
+                if (param.Type == WorkflowSettingsParameterType.Bool)
                     _sheet.WorkflowSettings.ParamsDictionary[param] = ((CheckBox)workflowSpecificControls[param]).Checked ? "1" : "0";
-                else if (param.Type == WorkflowSettingsParamaterType.FilePath)
+                else if (param.Type == WorkflowSettingsParameterType.Path)
                     _sheet.WorkflowSettings.ParamsDictionary[param] = ((UIElements.PathBoxWithBrowse)workflowSpecificControls[param]).Path;
-                else if (param.Type == WorkflowSettingsParamaterType.Genome)
+                else if (param.Type == WorkflowSettingsParameterType.Genome)
                 {
                     object o = ((ComboBox)workflowSpecificControls[param]).SelectedItem;
                     _sheet.WorkflowSettings.ParamsDictionary[param] = o == null ? "" : o.ToString();
@@ -546,7 +539,9 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             var kit = (sender as ComboBox).SelectedItem as SamplePrepKit;
             _sheet.SamplePrepKit = kit;
             if ( ClearSamplesOnNext )
-                _sheet.WorkflowSettings = WorkflowSettingsFactory.ConstructWorkflowSettings(_sheet.Workflow, _sheet.SamplePrepKit, _sheet.Instrument == InstrumentType.HiSeq );
+                _sheet.IndexKit = kit.IncludedIndexKit ?? kit.CompatibleIndexKits.FirstOrDefault();
+            if ( ClearSamplesOnNext )
+                _sheet.WorkflowSettings = WorkflowSettingsFactory.ConstructWorkflowSettings(_sheet.Workflow, _sheet.SamplePrepKit, _sheet.IndexKit );
 
             if (ClearSamplesOnNext)
             {
@@ -555,15 +550,15 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
                 // three gets 2.
                 if (kit.SupportsNoIndex)
                     _sheet.IndexReads = 0;
-                if (kit.SupportsSingleIndex)
+                if (_sheet.IndexKit.SupportsSingleIndex)
                     _sheet.IndexReads = 1;
-                if (kit.SupportsDualIndex)
+                if (_sheet.IndexKit.SupportsDualIndex)
                     _sheet.IndexReads = 2;
             }
 
             rbReads0.Enabled = _sheet.SamplePrepKit.SupportsNoIndex;
-            rbReads1.Enabled = _sheet.SamplePrepKit.SupportsSingleIndex;
-            rbReads2.Enabled = _sheet.SamplePrepKit.SupportsDualIndex;
+            rbReads1.Enabled = _sheet.IndexKit.SupportsSingleIndex;
+            rbReads2.Enabled = _sheet.IndexKit.SupportsDualIndex;
 
             //Figure out Index Reads
             if (ClearSamplesOnNext)

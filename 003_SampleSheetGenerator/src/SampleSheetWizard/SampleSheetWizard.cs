@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Sample_Sheet_Generator.DataObjects;
+using IEM.Model.SampleSheet;
 
 namespace Sample_Sheet_Generator.SampleSheetWizard
 {
@@ -26,7 +26,11 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             InstrumentSelectForm instrumentSelectForm = new InstrumentSelectForm(_sheet);
 
             //step 1: select kit
-            WorkflowSelectForm workflowSelect = new WorkflowSelectForm(_sheet);
+            InstrumentSelectHiSeqForm hiSeqSelect = new InstrumentSelectHiSeqForm(_sheet);
+            MiSeqWorkflowSelectForm miSeqWorkflowSelect = new MiSeqWorkflowSelectForm(_sheet);
+            HiSeqWorkflowSelectForm hiSeqWorkflowSelect = new HiSeqWorkflowSelectForm(_sheet);
+            NextSeqWorkflowSelectForm nextSeqWorkflowSelect = new NextSeqWorkflowSelectForm(_sheet);
+            NovaSeqWorkflowSelectForm novaSeqWorkflowSelect = new NovaSeqWorkflowSelectForm(_sheet);
 
             //step 2: show header, reads, settings fields
             SampleSheetInfoForm sampleSheetInfoForm = new SampleSheetInfoForm(_sheet);
@@ -44,7 +48,11 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             if (sheet == null)
             {
                 wizardForm.WizardPanels.Add(instrumentSelectForm);
-                wizardForm.WizardPanels.Add(workflowSelect);
+                wizardForm.WizardPanels.Add(hiSeqSelect);
+                wizardForm.WizardPanels.Add(miSeqWorkflowSelect);
+                wizardForm.WizardPanels.Add(hiSeqWorkflowSelect);
+                wizardForm.WizardPanels.Add(nextSeqWorkflowSelect);
+                wizardForm.WizardPanels.Add(novaSeqWorkflowSelect);
             }
             wizardForm.WizardPanels.Add(sampleSheetInfoForm);
             wizardForm.WizardPanels.Add(sampleSheetForm);
