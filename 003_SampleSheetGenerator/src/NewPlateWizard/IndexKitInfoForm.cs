@@ -21,6 +21,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
     public class IndexKitInfoForm : GeneralWizardPanel
     {
         private Plate _plate;
+        private bool _indexReadsFixed = false;
 
         #region ctor and UI components
 
@@ -52,8 +53,8 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
             // IndexKit must already be set, which the kit selection page does in NextPressed. A
             // null kit throws here.
-            rbReads1.Enabled = _plate.IndexKit.SupportsSingleIndex;
-            rbReads2.Enabled = _plate.IndexKit.SupportsDualIndex;
+            rbReads1.Enabled = _plate.IndexKit.SupportsSingleIndex && !_indexReadsFixed;
+            rbReads2.Enabled = _plate.IndexKit.SupportsDualIndex && !_indexReadsFixed;
             
             // A stored read count of 0 leaves both radio buttons unchecked.
             if (_plate.IndexReads == 1) rbReads1.Checked = true;
@@ -68,6 +69,17 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             tbPlateID_TextChanged(null, null);
 
             BackButton.Visible = false;
+        }
+
+        /// <summary>
+        /// A plate made for an existing sheet keeps the sheet's index read count: that radio
+        /// button is checked and both are locked.
+        /// </summary>
+        public void SetNumberOfIndexReads(int indexReads)
+        {
+            _indexReadsFixed = true;
+            rbReads1.Checked = indexReads == 1;
+            rbReads2.Checked = indexReads == 2;
         }
 
         /// <summary>

@@ -30,9 +30,9 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
             this.components = new System.ComponentModel.Container();
             this.groupBox = new System.Windows.Forms.GroupBox();
-            this.rbHelp = new Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton();
-            this.buttonRestoreLayout = new Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton();
-            this.buttonSaveLayout = new Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton();
+            this.rbHelp = new UIElements.RoundedButton();
+            this.buttonRestoreLayout = new UIElements.RoundedButton();
+            this.buttonSaveLayout = new UIElements.RoundedButton();
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tabPage2 = new System.Windows.Forms.TabPage();
             this.tableGrid = new SourceGrid2.Grid();
@@ -42,9 +42,9 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             this.label1 = new System.Windows.Forms.Label();
             this.tabPage3 = new System.Windows.Forms.TabPage();
             this.plateGraphic1 = new Sample_Sheet_Generator.CustomControls.PlateGraphic();
-            this.buttonPrint = new Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton();
-            this.buttonCopy = new Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton();
-            this.buttonApplyLayout = new Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton();
+            this.buttonPrint = new UIElements.RoundedButton();
+            this.buttonCopy = new UIElements.RoundedButton();
+            this.buttonApplyLayout = new UIElements.RoundedButton();
             this.rbEditOnClick = new System.Windows.Forms.RadioButton();
             this.rbSelectOnClick = new System.Windows.Forms.RadioButton();
             this.legendPanel = new System.Windows.Forms.Panel();
@@ -369,17 +369,17 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         private System.Windows.Forms.TabPage tabPage3;
         private Sample_Sheet_Generator.CustomControls.PlateGraphic plateGraphic1;
         private System.Drawing.Printing.PrintDocument docToPrint;
-        private Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton buttonPrint;
-        private Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton buttonCopy;
+        private UIElements.RoundedButton buttonPrint;
+        private UIElements.RoundedButton buttonCopy;
         private System.Windows.Forms.PrintDialog printDialog1;
-        private Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton buttonSaveLayout;
-        private Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton buttonApplyLayout;
-        private Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton buttonRestoreLayout;
+        private UIElements.RoundedButton buttonSaveLayout;
+        private UIElements.RoundedButton buttonApplyLayout;
+        private UIElements.RoundedButton buttonRestoreLayout;
         private SourceGrid2.Grid plateGrid;
         private System.Windows.Forms.ComboBox cbCurrentlyDisplayed;
         private System.Windows.Forms.Label label1;
         private SourceGrid2.Grid tableGrid;
-        private Ralnedex_Experiment_Manager_1._3.UIElements.RoundedButton rbHelp;
+        private UIElements.RoundedButton rbHelp;
         private System.Windows.Forms.ToolTip toolTip1;
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Sample_Sheet_Generator.DataObjects;
+using IEM.Model.SamplePlate;
 
 using System.IO;
 using System.Linq;
@@ -10,7 +10,7 @@ using SourceGrid2.Cells.Real;
 using SourceLibrary.ComponentModel.Validator;
 using System.Collections.Generic;
 using System.Drawing;
-using Ralnedex_Experiment_Manager_1._3.UIElements;
+using IEM.Model.Sample;
 using SourceGrid2.VisualModels;
 using Sample_Sheet_Generator.CustomControls;
 using Sample_Sheet_Generator.GeneralWizard;
@@ -68,7 +68,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             List<string> manifests = new List<string>();
 
             DirectoryInfo dci = new DirectoryInfo(Ralnedex_Experiment_Manager_1._3.Program.Settings.ManifestRepository);
-            foreach (FileInfo fi in dci.GetFiles("*." + _plate.SamplePrepKit.ManifestExtension))
+            foreach (FileInfo fi in dci.GetFiles("*." + _plate.IndexKit.ManifestExtension))
                 manifests.Add(Path.GetFileNameWithoutExtension(fi.Name));
             // Only the file names are sorted, so the action entries added after this are never
             // mixed into them.
@@ -90,7 +90,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                 try
                 {
                     NewManifestForm dlg = new NewManifestForm();
-                    dlg.Extension = _plate.SamplePrepKit.ManifestExtension;
+                    dlg.Extension = _plate.IndexKit.ManifestExtension;
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         string name = dlg.ManifestName as string;
@@ -114,11 +114,11 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             }
             else if (index == ((IValidator)_ManifestEditor).StandardValues.Count - 2) // edit
             {
-                String path = Sample_Sheet_Generator.NexteraManifest.NexteraManifest.SelectManifestToEdit(Ralnedex_Experiment_Manager_1._3.Program.Settings.ManifestRepository, _plate.SamplePrepKit.ManifestExtension);
+                String path = Sample_Sheet_Generator.NexteraManifest.NexteraManifestHelper.SelectManifestToEdit(Ralnedex_Experiment_Manager_1._3.Program.Settings.ManifestRepository, _plate.IndexKit.ManifestExtension);
                 if (path != null)
                 {
                     NewManifestForm dlg = new NewManifestForm();
-                    dlg.Extension = _plate.SamplePrepKit.ManifestExtension;
+                    dlg.Extension = _plate.IndexKit.ManifestExtension;
                     dlg.ManifestToEditPath = path;
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
@@ -211,12 +211,12 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             // buttons are disabled below whenever there are no index reads.
             if (_plate.IndexReads != 0)
             {
-                foreach (string barcodestring in _plate.SamplePrepKit.I7Indices.Keys)
+                foreach (string barcodestring in _plate.IndexKit.I7Indices.Keys)
                     i7Indices.Add(barcodestring);
 
                 if (_plate.IndexReads == 2)
                 {
-                    foreach (string barcodestring in _plate.SamplePrepKit.I5Indices.Keys)
+                    foreach (string barcodestring in _plate.IndexKit.I5Indices.Keys)
                         i5Indices.Add(barcodestring);
                 }
             }
@@ -231,7 +231,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             _ManifestEditor = new EditorComboBox(typeof(System.String), manifests, false);
             ((EditorComboBox)_ManifestEditor).PreFilterSelectionEvent += new EditorComboBox.FilterHandler(SampleSheetForm_PreFilterSelectionEvent);
 
-            groupBox.Text = _plate.SamplePrepKit.Name + " Assay Plate";
+            groupBox.Text = _plate.IndexKit.Name + " Assay Plate";
 
             legendPanel.BackColor = _visualModelInvalidCell.BackColor;
 
@@ -273,8 +273,8 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
 
 
-            PlateSample ps = PlateSampleFactory.ConstructSample(_plate);
-            String[] columnLabels = ps.ColumnLabels;
+            PlateSample ps = _plate.ConstructSample();
+            String[] columnLabels = ps.Fields.Select(f => f.ColumnLabel).ToArray();
             
             int numColumns = columnLabels.Length + 1;
             tableGrid.ColumnsCount = numColumns;
@@ -293,7 +293,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             {
                 String asterisk = "";
                 // An asterisk marks the columns the help tooltip describes as required.
-                if (s == PlateSample.I5_COLUMN_LABEL || s == PlateSample.I7_COLUMN_LABEL || s == "Sample ID" || s == "Manifest")
+                if (s == FieldUIConstants.I5_LABEL || s == FieldUIConstants.I7_LABEL || s == "Sample ID" || s == "Manifest")
                     asterisk = "*";
                 tableGrid[0, nextCol++] = (cell = new ColumnHeader(s + asterisk));
                 cell.EnableEdit = false;
@@ -301,7 +301,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
             tableGrid.Columns[0].Width = 65;
             for (int col = 1; col < tableGrid.ColumnsCount; col++)
-                tableGrid.Columns[col].Width = ps.ColumnWidths[col-1];
+                tableGrid.Columns[col].Width = ps.Fields[col-1].ColumnWidth;
 
             for (int row = 1; row <= 8; row++)
                 for (int col = 1; col <= 12; col++)
@@ -314,19 +314,19 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                     tableGrid[rowIndex, 0] = new RowHeader(sample.PlateLocation.ToString());
                     for (int sampleColumn = 0; sampleColumn < columnLabels.Length; sampleColumn++)
                     {
-                        tableGrid[rowIndex, sampleColumn + 1] = (field = new CellField(this, sample.TextForColumn(sampleColumn)));
+                        tableGrid[rowIndex, sampleColumn + 1] = (field = new CellField(this, sample.GetValue(sampleColumn)));
                         field.DataModel = CurrentEditModel;
-                        if (columnLabels[sampleColumn] == PlateSample.I5_COLUMN_LABEL)
+                        if (columnLabels[sampleColumn] == FieldUIConstants.I5_LABEL)
                         {
                             field.DataModel = _I5indexEditor;
                             
                         }
-                        else if (columnLabels[sampleColumn] == PlateSample.I7_COLUMN_LABEL)
+                        else if (columnLabels[sampleColumn] == FieldUIConstants.I7_LABEL)
                         {
                             field.DataModel = _I7indexEditor;
                             
                         }
-                        else if (columnLabels[sampleColumn] == PlateSample.NEXTERA_MANIFEST_LABEL)
+                        else if (columnLabels[sampleColumn] == FieldUIConstants.NEXTERA_MANIFEST_LABEL)
                         {
                             field.DataModel = _ManifestEditor;
                             
@@ -371,7 +371,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
 
             plateGrid.Rows[0].Height = 16;
-            plateGrid[0, 0] = (cell = new Cell(PlateSample.I7_COLUMN_LABEL, typeof(string)));
+            plateGrid[0, 0] = (cell = new Cell(FieldUIConstants.I7_LABEL, typeof(string)));
             // The label spans the I5 selector column and the row-letter column, so the I7
             // selectors start at grid column 2.
             cell.ColumnSpan = 2;
@@ -389,7 +389,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
 
             plateGrid.Rows.Insert(1);
-            plateGrid[1, 0] = (cell = new Cell(PlateSample.I5_COLUMN_LABEL, typeof(string)));
+            plateGrid[1, 0] = (cell = new Cell(FieldUIConstants.I5_LABEL, typeof(string)));
             cell.ColumnSpan = 2;
             cell.BackColor = SystemColors.Control;
             
@@ -421,7 +421,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                     cell.DataModel = CurrentEditModel;
                     // force a computation of the data fields 
                     if (_plate.Samples[i - 1, j - 1] == null)
-                        _plate.constructSample(i, j);
+                        _plate.ConstructSample(i, j);
                     cell.VisualModel = _plate.Samples[i - 1, j - 1].Valid ? _visualModelValidCell : _visualModelInvalidCell;
 
                 }
@@ -440,7 +440,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
             cbCurrentlyDisplayed.Items.Clear();
 
-            foreach (string columnLabelOuter in _plate.Samples[0, 0].ColumnLabels)
+            foreach (string columnLabelOuter in _plate.Samples[0, 0].Fields.Select(f => f.ColumnLabel))
             {
                 string columnLabel = columnLabelOuter;
                 String suffix = "";
@@ -473,20 +473,20 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             {
 
                 int gridRow = sample.PlateLocation.Row + plateOffSetY;
-                int gridColumn = sample.PlateLocation.Col + plateOffSetX;
+                int gridColumn = sample.PlateLocation.Column + plateOffSetX;
 
-                String val = sample.TextForColumn(field);
+                String val = sample.GetValue(field);
                 // The editor is swapped per field so that index and manifest columns get their
                 // drop-down lists while other fields get free text.
-                if (sample.ColumnLabels[field] == PlateSample.I5_COLUMN_LABEL)
+                if (sample.Fields[field].ColumnLabel == FieldUIConstants.I5_LABEL)
                 {
                     grid[gridRow, gridColumn].DataModel = _I5indexEditor;
                 }
-                else if (sample.ColumnLabels[field] == PlateSample.I7_COLUMN_LABEL)
+                else if (sample.Fields[field].ColumnLabel == FieldUIConstants.I7_LABEL)
                 {
                     grid[gridRow, gridColumn].DataModel = _I7indexEditor;
                 }
-                else if (sample.ColumnLabels[field] == PlateSample.NEXTERA_MANIFEST_LABEL)
+                else if (sample.Fields[field].ColumnLabel == FieldUIConstants.NEXTERA_MANIFEST_LABEL)
                 {
                     grid[gridRow, gridColumn].DataModel = _ManifestEditor;
                 }
@@ -496,7 +496,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                 }
                 grid[gridRow, gridColumn].Value = val;
 
-                if (sample.ColumnLabels[field].Contains("Sample ID") || sample.ColumnLabels[field].Contains("Sample Name"))
+                if (sample.Fields[field].ColumnLabel.Contains("Sample ID") || sample.Fields[field].ColumnLabel.Contains("Sample Name"))
                     ((IValidator)grid[gridRow, gridColumn].DataModel).NullDisplayString = "alphanum";
             }
             _selfChanging = false;
@@ -507,14 +507,14 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             for (int i = 1; i <= 12; i++)
             {
                 PlateSample sample = _plate.Samples[plateRow-1, i-1];
-                sample.IndexI5 = value;
+                sample.SetValue(SampleFieldType.Index2_I5_ID, value);
                 setTableGridforSample(sample);
                 
             }
             _selfChanging=true;
             // Plate cells are rewritten only when the I5 field is the one on display; otherwise
             // they show another field, and that text must stay as it is.
-            if (_plate.Samples[0, 0].ColumnLabels[cbCurrentlyDisplayed.SelectedIndex] == PlateSample.I5_COLUMN_LABEL)
+            if (_plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I5_LABEL)
             {
                 for (int i = 1; i <= 12; i++)
                     plateGrid[plateRow + 1, i + 1].Value = value;
@@ -528,11 +528,11 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             for (int i = 1; i <= 8; i++)
             {
                 PlateSample sample = _plate.Samples[i-1, plateCol-1];
-                sample.IndexI7 = value;
+                sample.SetValue(SampleFieldType.Index1_I7_ID, value);
                 setTableGridforSample(sample);
             }
             _selfChanging = true;
-            if (_plate.Samples[0, 0].ColumnLabels[cbCurrentlyDisplayed.SelectedIndex] == PlateSample.I7_COLUMN_LABEL)
+            if (_plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I7_LABEL)
             {
                 for (int i = 1; i <= 8; i++)
                     plateGrid[i + 1, plateCol + 1].Value = value;
@@ -618,7 +618,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
 
             int PlateLocationRow = sample.PlateLocation.Row;
-            int PlateLocationCol = sample.PlateLocation.Col;
+            int PlateLocationCol = sample.PlateLocation.Column;
             // This is the inverse of the mapping in OnValueChanged. Plate row 2, column 1 gives (2
             // - 1) * 12 + 1 = 13. The sort lookup then turns that into the row currently shown, so
             // updates still land on the right row after the user sorts the table.
@@ -627,8 +627,8 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             // 1-based numbering for sample rows.
             int displayIndex = tableGrid.DisplayIndexForTrueIndex(canonicalIndex);
             _selfChanging = true;
-            for (int i=0; i<sample.ColumnLabels.Length; i++)
-                tableGrid[displayIndex, i + 1].Value = sample.TextForColumn(i);
+            for (int i=0; i<sample.Fields.Count; i++)
+                tableGrid[displayIndex, i + 1].Value = sample.GetValue(i);
 
             IVisualModel model = _visualModelInvalidCell;
             if (sample.Valid)
@@ -646,14 +646,14 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             
 
             int PlateLocationRow = sample.PlateLocation.Row;
-            int PlateLocationCol = sample.PlateLocation.Col;
+            int PlateLocationCol = sample.PlateLocation.Column;
 
             int row = PlateLocationRow + 1;
             int col = PlateLocationCol + 1;
 
             int fieldInTheCombobox = cbCurrentlyDisplayed.SelectedIndex + 1;
             _selfChanging = true;
-            plateGrid[row, col].Value = sample.TextForColumn(fieldInTheCombobox - 1);
+            plateGrid[row, col].Value = sample.GetValue(fieldInTheCombobox - 1);
 
             if( ! sample.Valid)
                 plateGrid[row, col].VisualModel = _visualModelInvalidCell;
@@ -670,10 +670,10 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             {
                 // This assumes IndexI5 is not null for row-start samples; Equals is called on the
                 // first sample's value.
-                String value = _plate.Samples[i - 1, 0].IndexI5;
+                String value = _plate.Samples[i - 1, 0].GetValue(SampleFieldType.Index2_I5_ID);
                 Boolean consistent = true;
                 for (int j = 2; j <= 12; j++)
-                    consistent &= value.Equals(_plate.Samples[i - 1, j-1].IndexI5);
+                    consistent &= value.Equals(_plate.Samples[i - 1, j-1].GetValue(SampleFieldType.Index2_I5_ID));
 
                 // When the samples in a row disagree, the selector is blanked rather than showing
                 // one sample's value.
@@ -686,10 +686,10 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
             for (int i = 1; i <= 12; i++)
             {
-                String value = _plate.Samples[0, i-1].IndexI7;
+                String value = _plate.Samples[0, i-1].GetValue(SampleFieldType.Index1_I7_ID);
                 Boolean consistent = true;
                 for (int j = 2; j <= 8; j++)
-                    consistent &= value.Equals(_plate.Samples[j-1, i-1].IndexI7);
+                    consistent &= value.Equals(_plate.Samples[j-1, i-1].GetValue(SampleFieldType.Index1_I7_ID));
 
                 if (consistent)
                     plateGrid[0, i + 1].Value = value;
@@ -704,7 +704,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
             // While an index field is shown, the cells keep their index drop-downs instead of
             // being switched to the text editor.
-            if (_plate.Samples[0, 0].ColumnLabels[cbCurrentlyDisplayed.SelectedIndex] == PlateSample.I5_COLUMN_LABEL || _plate.Samples[0,0].ColumnLabels[cbCurrentlyDisplayed.SelectedIndex] == PlateSample.I7_COLUMN_LABEL) 
+            if (_plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I5_LABEL || _plate.Samples[0,0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I7_LABEL) 
                 return;
 
 
@@ -796,21 +796,21 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                             PlateLocation pl = new PlateLocation(row + 1, col + 1);
                             if (_plate.IndexReads == 1)
                             {
-                                if (_plate.SamplePrepKit.DefaultLayout_SingleIndex.ContainsKey(pl.ToString()))
+                                if (_plate.IndexKit.DefaultLayout_SingleIndex.ContainsKey(pl.ToString()))
                                 {
-                                    _plate.Samples[row, col].IndexI7 = _plate.SamplePrepKit.DefaultLayout_SingleIndex[pl.ToString()];
+                                    _plate.Samples[row, col].SetValue(SampleFieldType.Index1_I7_ID, _plate.IndexKit.DefaultLayout_SingleIndex[pl.ToString()]);
                                 }
                             }
                             else if (_plate.IndexReads == 2)
                             {
-                                if (_plate.SamplePrepKit.DefaultLayout_DualIndex.ContainsKey(pl.ToString()))
+                                if (_plate.IndexKit.DefaultLayout_DualIndex.ContainsKey(pl.ToString()))
                                 {
                                     // A dual-index layout entry holds the I7 and I5 values
                                     // separated by a tab, in that order.
-                                    string[] indices = _plate.SamplePrepKit.DefaultLayout_DualIndex[pl.ToString()].Split(new char[] { '\t' });
+                                    string[] indices = _plate.IndexKit.DefaultLayout_DualIndex[pl.ToString()].Split(new char[] { '\t' });
 
-                                    _plate.Samples[row, col].IndexI7 = indices[0];
-                                    _plate.Samples[row, col].IndexI5 = indices[1];
+                                    _plate.Samples[row, col].SetValue(SampleFieldType.Index1_I7_ID, indices[0]);
+                                    _plate.Samples[row, col].SetValue(SampleFieldType.Index2_I5_ID, indices[1]);
                                 }
                             }
                             setTableGridforSample(_plate.Samples[row, col]);
@@ -830,8 +830,8 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                             // The saved file's samples are read at every position, which relies on
                             // it having been written by buttonSaveLayout with all 96 samples
                             // present.
-                            _plate.Samples[row, col].IndexI5 = lp.Samples[row, col].IndexI5;
-                            _plate.Samples[row, col].IndexI7 = lp.Samples[row, col].IndexI7;
+                            _plate.Samples[row, col].SetValue(SampleFieldType.Index2_I5_ID, lp.Samples[row, col].GetValue(SampleFieldType.Index2_I5_ID));
+                            _plate.Samples[row, col].SetValue(SampleFieldType.Index1_I7_ID, lp.Samples[row, col].GetValue(SampleFieldType.Index1_I7_ID));
 
                             setTableGridforSample(_plate.Samples[row, col]);
                             setPlateGridForSample(_plate.Samples[row, col]);
@@ -853,21 +853,21 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                 // Only the indices are copied into a fresh plate, so the saved default carries no
                 // sample details.
                 Plate p = new Plate();
-                p.SamplePrepKit = _plate.SamplePrepKit;
+                p.IndexKit = _plate.IndexKit;
                 p.IndexReads = _plate.IndexReads;
                 for (int row = 0; row < 8; row++)
                 {
                     for (int col = 0; col < 12; col++)
                     {
                         
-                        p.constructSample(row + 1, col + 1);
-                        p.Samples[row, col].IndexI5 = _plate.Samples[row, col].IndexI5;
-                        p.Samples[row, col].IndexI7 = _plate.Samples[row, col].IndexI7;
+                        p.ConstructSample(row + 1, col + 1);
+                        p.Samples[row, col].SetValue(SampleFieldType.Index2_I5_ID, _plate.Samples[row, col].GetValue(SampleFieldType.Index2_I5_ID));
+                        p.Samples[row, col].SetValue(SampleFieldType.Index1_I7_ID, _plate.Samples[row, col].GetValue(SampleFieldType.Index1_I7_ID));
 
 
                     }
                 }
-                p.Serialize(path);
+                p.Serialize(path, true);
                 MessageBox.Show("The current index layout for this assay type and index combination has been saved as the default");
             }
             catch (Exception err)

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Sample_Sheet_Generator.GeneralWizard;
-using Sample_Sheet_Generator.DataObjects;
+using IEM.Model.Kits;
+using IEM.Model.SamplePlate;
+using IEM.Model.SampleSheet;
 
 namespace Sample_Sheet_Generator.NewPlateWizard
 {
@@ -31,16 +33,15 @@ namespace Sample_Sheet_Generator.NewPlateWizard
       GeneralWizardForm wForm = new GeneralWizardForm();
       wForm.Size = new System.Drawing.Size(900, 760);
 
-      NewPlateAssaySelectForm ps = new NewPlateAssaySelectForm(_plate);
-      AssayInfoForm ai = new AssayInfoForm(_plate, (plate== null));
+      NewPlateIndexKitSelectForm ps = new NewPlateIndexKitSelectForm(_plate);
+      IndexKitInfoForm ai = new IndexKitInfoForm(_plate, (plate== null));
       NewPlateForm np = new NewPlateForm(_plate);
 
       // An existing sheet fixes the kit and index read count, so the plate copies them and the kit
       // selector panel is left out.
       if (sheet != null)
       {
-        _plate.SamplePrepKit = sheet.SamplePrepKit;
-        _plate.AssaySettings = new AssaySettings();
+        _plate.IndexKit = sheet.IndexKit;
         _plate.IndexReads = sheet.IndexReads;
         ai.SetNumberOfIndexReads(sheet.IndexReads);
       }
@@ -77,7 +78,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
     private System.Windows.Forms.GroupBox groupBox1;
 
     private Plate _plate;
-    private SampleSheetCommon.DataObjects.SamplePrepKit SelectedKit { get; set; }
+    private IndexKit SelectedKit { get; set; }
     #region Windows Form Designer generated code
 
     /// <summary>
@@ -136,12 +137,10 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
     public override bool NextPressed()
     {
-      _plate.SamplePrepKit = SelectedKit;
-      _plate.AssaySettings = new AssaySettings();
+      _plate.IndexKit = SelectedKit;
       // These checks run in order, so a kit that supports several modes ends up with the highest:
       // dual (2) beats single (1) beats none (0).
-      if (SelectedKit.SupportsNoIndex)
-        _plate.IndexReads = 0;
+      _plate.IndexReads = 0;
       if (SelectedKit.SupportsSingleIndex)
         _plate.IndexReads = 1;
       if (SelectedKit.SupportsDualIndex)
@@ -152,7 +151,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
     public override void Loaded()
     {
       List<String> items = new List<string>();
-      foreach (String key in SampleSheetCommon.DataObjects.SamplePrepKit.AllKits.Keys)
+      foreach (String key in IndexKit.AllKits.Keys)
       {
         String lkit = key;
         items.Add(lkit);
@@ -173,7 +172,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
       for (int i = items.Count - 1; i >= 0; i--)
       {
         String k = items[i];
-        SampleSheetCommon.DataObjects.SamplePrepKit kit = SampleSheetCommon.DataObjects.SamplePrepKit.AllKits[k];
+        IndexKit kit = IndexKit.AllKits[k];
         RadioButton r = new RadioButton();
         r.Dock = DockStyle.Top;
         r.Text = k;
@@ -201,7 +200,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
       // updates the selection.
       if (rb.Checked)
       {
-        SampleSheetCommon.DataObjects.SamplePrepKit kit = rb.Tag as SampleSheetCommon.DataObjects.SamplePrepKit;
+        IndexKit kit = rb.Tag as IndexKit;
         SelectedKit = kit;
       }
     }
