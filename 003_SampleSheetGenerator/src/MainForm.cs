@@ -21,9 +21,9 @@ namespace Ralnedex_Experiment_Manager_1._3
             StartPosition = FormStartPosition.CenterScreen;
             Controls.Add(new GLabel { Text = "Ralnedex Experiment Manager", Dock = DockStyle.Top, Height = 50 });
 
-            AddButton("Create Sample Plate", 70, (s, e) => new PlateWizard().Show(null, null, this));
+            AddButton("Create Sample Plate", 70, (s, e) => ShowErrors(() => new PlateWizard().Show(null, null, this)));
             AddButton("Edit Sample Plate", 130, (s, e) => Open("Sample plates (*.plt)|*.plt", Program.Settings.PlatesRepository, EditPlate));
-            AddButton("Create Sample Sheet", 190, (s, e) => new Sample_Sheet_Generator.SampleSheetWizard.SampleSheetWizard().Show(null, this));
+            AddButton("Create Sample Sheet", 190, (s, e) => ShowErrors(() => new Sample_Sheet_Generator.SampleSheetWizard.SampleSheetWizard().Show(null, this)));
             AddButton("Edit Sample Sheet", 250, (s, e) => Open("Sample sheets (*.csv)|*.csv", Program.Settings.SampleSheetRepository, EditSampleSheet));
         }
 
@@ -46,16 +46,20 @@ namespace Ralnedex_Experiment_Manager_1._3
         {
             using (OpenFileDialog dialog = new OpenFileDialog { Filter = filter, InitialDirectory = directory })
             {
-                if (dialog.ShowDialog(this) != DialogResult.OK)
-                    return;
-                try
-                {
-                    edit(dialog.FileName);
-                }
-                catch (Exception e)
-                {
-                    MessageBox.Show(e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    ShowErrors(() => edit(dialog.FileName));
+            }
+        }
+
+        private void ShowErrors(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
