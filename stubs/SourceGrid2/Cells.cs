@@ -143,10 +143,11 @@ namespace SourceGrid2.Cells.Real
         /// <summary>Draws the cell: its visual model, the null display string when empty, a grid line.</summary>
         internal virtual void Paint(Graphics g, Rectangle r, Grid grid)
         {
-            string text = GetDisplayText(new Position(_row, _column));
+            // While the editor is open over the cell, only the background is drawn beneath it.
+            string text = grid.EditingCell == this ? "" : GetDisplayText(new Position(_row, _column));
             bool greyed = false;
             IValidator validator = _dataModel as IValidator;
-            if (text.Length == 0 && validator != null && !string.IsNullOrEmpty(validator.NullDisplayString))
+            if (text.Length == 0 && grid.EditingCell != this && validator != null && !string.IsNullOrEmpty(validator.NullDisplayString))
             {
                 text = validator.NullDisplayString;
                 greyed = true;

@@ -1,12 +1,10 @@
 // Stand-in for SourceGrid2 (not served by any registry): only what the program uses.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using SourceGrid2.Cells.Real;
-using SourceGrid2.DataModels;
 using ColumnHeader = SourceGrid2.Cells.Real.ColumnHeader;
 
 namespace SourceGrid2

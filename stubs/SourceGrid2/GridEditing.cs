@@ -76,6 +76,9 @@ namespace SourceGrid2
             _editor.LostFocus += EditorLostFocus;
             _editor.Bounds = bounds;
             Controls.Add(_editor);
+            if (_editor is TextBox)
+                _editor.SetBounds(bounds.X + 2, bounds.Y + Math.Max(0, (bounds.Height - _editor.Height) / 2), bounds.Width - 4, 0, BoundsSpecified.Location | BoundsSpecified.Width);
+            InvalidateCells();
             _editor.Focus();
             TextBox textBox = _editor as TextBox;
             if (textBox != null)
@@ -86,7 +89,17 @@ namespace SourceGrid2
                     textBox.SelectAll();
             }
             else
-                ((ComboBox)_editor).DroppedDown = true;
+            {
+                ComboBox box = (ComboBox)_editor;
+                box.DroppedDown = true;
+                if (box.DropDownStyle == ComboBoxStyle.DropDown)
+                    box.SelectionStart = box.Text.Length;
+            }
+        }
+
+        internal Cell EditingCell
+        {
+            get { return _editCell; }
         }
 
         private void EditorKeyDown(object sender, KeyEventArgs e)
@@ -184,6 +197,7 @@ namespace SourceGrid2
                 return;
             _editor = null;
             _editCell = null;
+            InvalidateCells();
             bool hadFocus = editor.ContainsFocus;
             Controls.Remove(editor);
             editor.Dispose();
@@ -206,6 +220,7 @@ namespace SourceGrid2
             EndEdit(_editor, true);
             bool ascending = !(headerRow == _sortHeaderRow && column == _sortColumn && _sortAscending);
             List<RowInfo> rows = _rows.List.GetRange(headerRow + 1, _rows.List.Count - headerRow - 1);
+            Cell focused = CellAt(_focus);
             Comparer<RowInfo> comparer = Comparer<RowInfo>.Create((a, b) => CompareCells(a.Cells[column], b.Cells[column]));
             rows = ascending ? rows.OrderBy(r => r, comparer).ToList() : rows.OrderByDescending(r => r, comparer).ToList();
             _rows.List.RemoveRange(headerRow + 1, rows.Count);
@@ -214,6 +229,9 @@ namespace SourceGrid2
             _sortColumn = column;
             _sortAscending = ascending;
             Renumber();
+            // The focus frame stays on the same cell, wherever the sort moved it.
+            if (focused != null)
+                _focus = new Position(focused._row, focused._column);
             InvalidateCells();
         }
 
