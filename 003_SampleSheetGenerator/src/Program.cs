@@ -53,6 +53,10 @@ namespace Ralnedex_Experiment_Manager_1._3
             foreach (IndexKit kit in IndexKit.AllKits.Values)
                 kit.PopulateVirtual(IndexKit.AllKits);
             SamplePrepKit.AllKits = FileLoader.LoadSamplePrepKits(Path.Combine(definitions, "SamplePrepKits"), IndexKit.AllKits);
+            // An index kit that comes inside a prep kit's file is offered for plates like the others.
+            foreach (SamplePrepKit prepKit in SamplePrepKit.AllKits.Values)
+                if (prepKit.IncludedIndexKit != null)
+                    IndexKit.AllKits[prepKit.IncludedIndexKit.Name] = prepKit.IncludedIndexKit;
             ApplicationDefinition.AllApplications = FileLoader.LoadAllApplications(Path.Combine(definitions, "Applications"));
             Genome.AllGenomes = FileLoader.LoadGenomes(Settings.GenomeRepository);
             FormHelper.LoadImages(Path.Combine(definitions, "Applications"), ApplicationDefinition.AllApplications.Values);

@@ -1,0 +1,209 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using IEM.Model;
+using IEM.Model.Application;
+using IEM.Model.Kits;
+using IEM.Model.Sample;
+using IEM.Model.SamplePlate;
+using IEM.Model.SampleSheet;
+using Ralnedex_Experiment_Manager_1._3;
+using Sample_Sheet_Generator;
+using Sample_Sheet_Generator.GeneralWizard;
+using Sample_Sheet_Generator.NewPlateWizard;
+using Sample_Sheet_Generator.SampleSheetWizard;
+using SourceGrid2;
+using UIElements;
+using Xunit;
+
+// The model's kits and applications are static: tests that load them must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RalnedexExperimentManager.Tests
+{
+    /// <summary>
+    /// The jobs of the main window, run through the wizards' pages as a user drives them.
+    /// </summary>
+    public class ProgramTests : IDisposable
+    {
+        const string SetA = "Ralnedex DualIndex Set A";
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "rem-" + Guid.NewGuid().ToString("N"));
+        readonly MainForm _main;
+
+        public ProgramTests()
+        {
+            Program.Start(AppDomain.CurrentDomain.BaseDirectory);
+            Program.Settings.PlatesRepository = Directory.CreateDirectory(Path.Combine(_dir, "Plates")).FullName;
+            Program.Settings.SampleSheetRepository = Directory.CreateDirectory(Path.Combine(_dir, "Sheets")).FullName;
+            Program.Settings.ManifestRepository = Statics.ManifestRepository = Directory.CreateDirectory(Path.Combine(_dir, "Manifests")).FullName;
+            _main = new MainForm();
+            _main.Show();
+        }
+
+        public void Dispose()
+        {
+            foreach (Form form in _main.OwnedForms)
+                form.Dispose();
+            _main.Dispose();
+            Directory.Delete(_dir, true);
+        }
+
+        static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).Single();
+        }
+
+        GeneralWizardForm Wizard()
+        {
+            Application.DoEvents();
+            return _main.OwnedForms.OfType<GeneralWizardForm>().Last();
+        }
+
+        static void Next(GeneralWizardForm wizard)
+        {
+            Assert.True(wizard.NextButton.Enabled);
+            wizard.NextButton.PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Sets a grid cell's value as the grid's editor commits it (the cell then calls its
+        /// OnValueChanged).
+        /// </summary>
+        static void Type(Grid grid, int row, int column, string value)
+        {
+            grid[row, column].Value = value;
+        }
+
+        static Plate PlateOf(GeneralWizardForm wizard)
+        {
+            NewPlateForm page = (NewPlateForm)wizard.CurrentPanel;
+            return (Plate)typeof(NewPlateForm).GetField("_plate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+        }
+
+        /// <summary>
+        /// Creates a Set A plate with the kit's default layout and samples in A01, B02, C03 and D04
+        /// (table rows 1, 14, 27, 40), and saves it in the plates repository.
+        /// </summary>
+        string CreatePlate(string name)
+        {
+            new PlateWizard().Show(null, null, _main);
+            GeneralWizardForm wizard = Wizard();
+            Find<ComboBox>(wizard, "cbIndexKit").SelectedItem = IndexKit.AllKits[SetA];
+            Next(wizard);
+            Find<TextBox>(wizard, "tbPlateID").Text = name;
+            Next(wizard);
+
+            Plate plate = PlateOf(wizard);
+            Assert.Equal(2, plate.IndexReads);
+            File.Delete(Path.Combine(new DirectoryInfo(Application.UserAppDataPath).Parent.FullName, "Layouts", "Default." + Settings.GetPlateExtension(plate)));
+            Find<Button>(wizard, "buttonApplyLayout").PerformClick();
+            Grid table = Find<Grid>(wizard, "tableGrid");
+            foreach (int row in new[] { 1, 14, 27, 40 })
+                Type(table, row, 1, name + "-" + row);
+
+            string path = Path.Combine(Program.Settings.PlatesRepository, name + "." + Settings.GetPlateExtension(plate));
+            plate.Serialize(path);
+            wizard.Close();
+            return path;
+        }
+
+        [Fact]
+        public void StartLoadsTheDefinitionsAndOpensTheMainWindow()
+        {
+            Assert.Contains(SetA, IndexKit.AllKits.Keys);
+            Assert.Contains("Ralnedex Amplicon Prep", IndexKit.AllKits.Keys);
+            Assert.Equal(ApplicationDefinition.AllApplications.Count, FormHelper.AppImageLookup.Count);
+            Assert.Equal(4, _main.Controls.OfType<RoundedButton>().Count());
+        }
+
+        [Fact]
+        public void CreateAPlateThenEditIt()
+        {
+            string path = CreatePlate("PlateA");
+            Plate saved = Plate.Deserialize(path);
+            Assert.Equal(4, saved.Samples.Cast<PlateSample>().Count(s => s != null));
+            Assert.Equal("PlateA-14", saved.Samples[1, 1].GetValue(SampleFieldType.SampleID));
+            Assert.Equal("A7-02", saved.Samples[1, 1].GetValue(SampleFieldType.Index1_I7_ID));
+            Assert.Equal("A5-B", saved.Samples[1, 1].GetValue(SampleFieldType.Index2_I5_ID));
+
+            _main.EditPlate(path);
+            GeneralWizardForm wizard = Wizard();
+            Assert.Equal("PlateA", Find<TextBox>(wizard, "tbPlateID").Text);
+            Next(wizard);
+            Type(Find<Grid>(wizard, "tableGrid"), 1, 2, "first");
+            Assert.Equal("first", PlateOf(wizard).Samples[0, 0].GetValue(SampleFieldType.SampleName));
+        }
+
+        /// <summary>
+        /// Runs the new sheet wizard for one instrument and application, with the plate's samples,
+        /// and returns the saved sheet.
+        /// </summary>
+        SampleSheet CreateSheet(string instrumentButton, Action<GeneralWizardForm> chooseApplication, string plate, string name)
+        {
+            new Sample_Sheet_Generator.SampleSheetWizard.SampleSheetWizard().Show(null, _main);
+            GeneralWizardForm wizard = Wizard();
+            ThreeStateButton instrument = Find<ThreeStateButton>(wizard, instrumentButton);
+            instrument.Selected = true;
+            instrument.PerformClick();
+            Next(wizard);
+            chooseApplication(wizard);
+            Find<TextBox>(wizard, "tbRunID").Text = name;
+            Next(wizard);
+
+            SampleSheetForm samples = (SampleSheetForm)wizard.CurrentPanel;
+            samples.AddSamplesFromPlate(plate);
+            Assert.Equal("Finish", wizard.NextButton.Text);
+            Next(wizard);
+            Assert.Equal(DialogResult.OK, wizard.DialogResult);
+            return SampleSheet.LoadSheetFromFile(Path.Combine(Program.Settings.SampleSheetRepository, name + ".csv"));
+        }
+
+        [Fact]
+        public void CreateAMiSeqSheetFromAPlateThenEditIt()
+        {
+            string plate = CreatePlate("PlateM");
+            SampleSheet sheet = CreateSheet("buttonMiSeq", wizard =>
+            {
+                Find<ThreeStateButton>(wizard, "buttonOther").PerformClick();
+                Next(wizard);
+            }, plate, "RunM");
+
+            Assert.Equal(InstrumentType.MiSeq, sheet.Instrument);
+            Assert.Equal("Ralnedex FASTQ Only", sheet.Application);
+            Assert.Equal(SetA, sheet.IndexKit.Name);
+            Assert.Equal(new[] { "PlateM-1", "PlateM-14", "PlateM-27", "PlateM-40" }, sheet.Samples.Select(s => s.SampleID));
+            Assert.Equal("CGAGGTAG", sheet.Samples[1].GetValue(SampleFieldType.Index1_I7_Sequence));
+
+            _main.EditSampleSheet(Path.Combine(Program.Settings.SampleSheetRepository, "RunM.csv"));
+            GeneralWizardForm edit = Wizard();
+            Assert.Equal("RunM", Find<TextBox>(edit, "tbRunID").Text);
+            Next(edit);
+            DataGridView grid = Find<DataGridView>(edit, "gridSamples");
+            grid.ClearSelection();
+            grid.Rows[0].Selected = true;
+            ((SampleSheetForm)edit.CurrentPanel).RemoveSelectedSamples();
+            Next(edit);
+            Assert.Equal(3, SampleSheet.LoadSheetFromFile(Path.Combine(Program.Settings.SampleSheetRepository, "RunM.csv")).Samples.Count);
+        }
+
+        [Fact]
+        public void CreateAHiSeqSheetWithLanes()
+        {
+            string plate = CreatePlate("PlateH");
+            SampleSheet sheet = CreateSheet("buttonHiSeq", wizard =>
+            {
+                Find<RadioButton>(wizard, "rb2k52k").Checked = true;
+                Next(wizard);
+                Next(wizard);
+            }, plate, "RunH");
+
+            Assert.Equal(InstrumentType.HiSeq1500_2500, sheet.Instrument);
+            Assert.Equal("Ralnedex HiSeq FASTQ Only", sheet.Application);
+            Assert.Equal(4, sheet.Samples.Count(s => s.Lane == 1));
+            Assert.StartsWith("Lane,", File.ReadAllLines(Path.Combine(Program.Settings.SampleSheetRepository, "RunH.csv")).SkipWhile(l => l != "[Data]").ElementAt(1));
+        }
+    }
+}
