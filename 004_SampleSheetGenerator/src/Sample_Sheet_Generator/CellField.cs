@@ -23,14 +23,14 @@ namespace Sample_Sheet_Generator
             model.MakeReadOnly();
         }
 
-        private NewManifestForm _parent = null;
+        private ICellFieldParent _parent = null;
 
-        public CellField(NewManifestForm parent, string p_Value) : base(p_Value, typeof(string))
+        public CellField(ICellFieldParent parent, string p_Value) : base(p_Value, typeof(string))
         {
             _parent = parent;
         }
 
-        public CellField(NewManifestForm parent, long value) : base(value, typeof(long))
+        public CellField(ICellFieldParent parent, long value) : base(value, typeof(long))
         {
             _parent = parent;
         }
