@@ -150,6 +150,7 @@ namespace RalnedexExperimentManager.Tests
             instrument.PerformClick();
             Next(wizard);
             chooseApplication(wizard);
+            Find<ComboBox>(wizard, "cbAssay").SelectedItem = SamplePrepKit.AllKits["Ralnedex DNA Prep"];
             Find<TextBox>(wizard, "tbRunID").Text = name;
             Next(wizard);
 

@@ -21,7 +21,7 @@ using ColumnHeader = SourceGrid2.Cells.Real.ColumnHeader;
 
 namespace Sample_Sheet_Generator.NewPlateWizard
 {
-    public partial class NewPlateForm : GeneralWizardPanel
+    public partial class NewPlateForm : GeneralWizardPanel, ICellFieldParent
     {
         private Plate _plate;
         private IDataModel _I7indexEditor;

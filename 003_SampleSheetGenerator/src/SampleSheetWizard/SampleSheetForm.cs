@@ -35,6 +35,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             labelCount = new Label { Location = new Point(400, 6), AutoSize = true };
             gridSamples = new DataGridView
             {
+                Name = "gridSamples",
                 Location = new Point(0, 34),
                 Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right,
                 AllowUserToAddRows = false,
