@@ -84,8 +84,8 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         private int SampleSheetForm_PreFilterSelectionEvent(int index)
         {
             // The manifest list always ends with "-", "New..." and "Edit...", as getManifests
-            // builds it, so Count-3 is "New..." and Count-2 is "Edit...".
-            if( index == ((IValidator)_ManifestEditor).StandardValues.Count-3) // new
+            // builds it, so Count-2 is "New..." and Count-1 is "Edit...".
+            if( index == ((IValidator)_ManifestEditor).StandardValues.Count-2) // new
             {
                 try
                 {
@@ -112,7 +112,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                 // the "New..." entry itself is never stored as a manifest name.
                 return -1;
             }
-            else if (index == ((IValidator)_ManifestEditor).StandardValues.Count - 2) // edit
+            else if (index == ((IValidator)_ManifestEditor).StandardValues.Count - 1) // edit
             {
                 String path = Sample_Sheet_Generator.NexteraManifest.NexteraManifestHelper.SelectManifestToEdit(Ralnedex_Experiment_Manager_1._3.Program.Settings.ManifestRepository, _plate.IndexKit.ManifestExtension);
                 if (path != null)
