@@ -79,7 +79,7 @@ namespace RalnedexExperimentManager.Tests
         }
 
         [Fact]
-        public void RefusesToSaveWithoutNameOrWithBadNumbers()
+        public void RefusesToSaveWithoutNameOrAmpliconEnd()
         {
             string dir = UseTempRepository();
             using (var form = OpenEditor())
@@ -89,8 +89,6 @@ namespace RalnedexExperimentManager.Tests
                     grid[1, col].Value = Row[col];
                 Assert.NotNull(form.SaveManifest());
                 form.Controls["tbName"].Text = "panel";
-                grid[1, 3].Value = 50L;
-                Assert.NotNull(form.SaveManifest());
                 grid[1, 3].Value = null;
                 Assert.NotNull(form.SaveManifest());
                 Assert.Null(form.ManifestName);

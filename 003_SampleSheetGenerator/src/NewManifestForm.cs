@@ -208,16 +208,12 @@ namespace Sample_Sheet_Generator
                 entry.End = (long)grid[row, COL_END].Value;
                 entry.UpstreamProbeLength = (long)(grid[row, COL_UPSTREAM].Value ?? 0L);
                 entry.DownstreamProbeLength = (long)(grid[row, COL_DOWNSTREAM].Value ?? 0L);
-                if (entry.Start < 0 || entry.End < entry.Start || entry.UpstreamProbeLength < 0 || entry.DownstreamProbeLength < 0)
-                    return "Row " + row + ": the numbers must not be negative, and the Amplicon End must not be before the Amplicon Start.";
                 manifest.Entries.Add(entry);
             }
 
             try
             {
                 string path = Path.Combine(Ralnedex_Experiment_Manager_1._3.Program.Settings.ManifestRepository, name + "." + Extension);
-                if (File.Exists(path) && (_manifestToEditPath == null || Path.GetFullPath(_manifestToEditPath) != Path.GetFullPath(path)))
-                    return "A manifest named " + name + " already exists.";
                 manifest.Save(path);
             }
             catch (Exception err)
