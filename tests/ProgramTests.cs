@@ -206,5 +206,45 @@ namespace RalnedexExperimentManager.Tests
             Assert.Equal(4, sheet.Samples.Count(s => s.Lane == 1));
             Assert.StartsWith("Lane,", File.ReadAllLines(Path.Combine(Program.Settings.SampleSheetRepository, "RunH.csv")).SkipWhile(l => l != "[Data]").ElementAt(1));
         }
+
+        [Fact]
+        public void ASheetWithTheIndexKitOfItsPrepKitRefusesPlatesOfAnotherKit()
+        {
+            string plate = CreatePlate("PlateE");
+            new Sample_Sheet_Generator.SampleSheetWizard.SampleSheetWizard().Show(null, _main);
+            GeneralWizardForm wizard = Wizard();
+            ThreeStateButton miSeq = Find<ThreeStateButton>(wizard, "buttonMiSeq");
+            miSeq.Selected = true;
+            miSeq.PerformClick();
+            Next(wizard);
+            ThreeStateButton enrichment = Find<GroupBox>(wizard, "gbWorkflow").Controls.OfType<ThreeStateButton>().Single(b => b.Text == "Ralnedex Enrichment");
+            enrichment.Selected = true;
+            enrichment.PerformClick();
+            Next(wizard);
+            Find<TextBox>(wizard, "tbRunID").Text = "RunE";
+            Next(wizard);
+
+            Exception error = Assert.ThrowsAny<Exception>(() => ((SampleSheetForm)wizard.CurrentPanel).AddSamplesFromPlate(plate));
+            Assert.Contains("incompatible", error.Message);
+            Assert.Contains(Find<DataGridView>(wizard, "gridSamples").Columns.Cast<DataGridViewColumn>(), c => c.HeaderText == "Nextera Manifest");
+        }
+
+        [Fact]
+        public void APlateForAnExistingSheetKeepsItsIndexKitAndReads()
+        {
+            SampleSheet sheet = new SampleSheet { SamplePrepKit = SamplePrepKit.AllKits["Ralnedex DNA Prep"] };
+            sheet.IndexKit = IndexKit.AllKits[SetA];
+            sheet.IndexReads = 1;
+            new PlateWizard().Show(null, sheet, _main);
+            GeneralWizardForm wizard = Wizard();
+            RadioButton single = Find<RadioButton>(wizard, "rbReads1");
+            Assert.True(single.Checked);
+            Assert.False(single.Enabled || Find<RadioButton>(wizard, "rbReads2").Enabled);
+            Find<TextBox>(wizard, "tbPlateID").Text = "PlateR";
+            Next(wizard);
+            Plate plate = PlateOf(wizard);
+            Assert.Equal(1, plate.IndexReads);
+            Assert.Same(IndexKit.AllKits[SetA], plate.IndexKit);
+        }
     }
 }
