@@ -426,9 +426,10 @@ namespace UIElements {
                 OpenFileDialog dlg = new OpenFileDialog();
                 dlg.Filter = _fileFilter;
                 dlg.Title = _ofdTitle;
-                // The dialog is seeded only when the current text names an existing file.
-                FileInfo f = new FileInfo( comboBoxPath.Text );
-                if( f.Exists ) {
+                // The dialog is seeded only when the current text names an existing file (an
+                // empty box gives no FileInfo).
+                if( File.Exists( comboBoxPath.Text ) ) {
+                    FileInfo f = new FileInfo( comboBoxPath.Text );
                     // Only the name without its extension is preset, and the dialog opens in that
                     // file's folder.
                     dlg.FileName = System.IO.Path.GetFileNameWithoutExtension( f.Name );
