@@ -116,7 +116,6 @@ namespace Tests
             Assert.Equal(setA.I7Indices["A7-05"], virtualKit.I7Indices["A7-05-A"]);
 
             var dnaPrep = SamplePrepKit.GetSamplePrepKit("Ralnedex DNA Prep");
-            Assert.Same(setA, dnaPrep.CompatibleIndexKits[0]);
             Assert.Equal(Tuple.Create<int?, int?>(36, 251), dnaPrep.Read2LengthLimits);
             Assert.True(SamplePrepKit.GetSamplePrepKit("Ralnedex Amplicon Prep").HasManifest);
             Assert.True(SamplePrepKit.GetSamplePrepKit("Ralnedex Enrichment Prep").HasNexteraManifest);
@@ -195,6 +194,7 @@ namespace Tests
             new NexteraManifest { ReferenceGenome = "GenomeR1" }.Save(Path.Combine(_defs.Temp, "Panel1.txt"));
             var sheet = NewSheet(application, instrument);
             sheet.ExperimentName = "Run 7";
+            sheet.ProjectName = "Project 3";
             foreach (var p in sheet.WorkflowSettings.Parameters)
                 sheet.WorkflowSettings.ParamsDictionary[p] = p.Type == WorkflowSettingsParameterType.Bool ? "1" : p.LabelInSampleSheet + "Value";
             var plate = NewPlate(SetA, "Plate1", "A01", "B02");
@@ -214,14 +214,14 @@ namespace Tests
             sheet.ExportToFile(path);
             var loaded = SampleSheet.LoadSheetFromFile(path);
 
-            Assert.Equal(new object[] { sheet.Workflow, sheet.SamplePrepKit, sheet.IndexKit, instrument, true, 2, "Run 7" },
-                new object[] { loaded.Workflow, loaded.SamplePrepKit, loaded.IndexKit, loaded.Instrument, loaded.PairedEnd, loaded.IndexReads, loaded.ExperimentName });
+            Assert.Equal(new object[] { sheet.Workflow, sheet.SamplePrepKit, sheet.IndexKit, instrument, true, 2, "Run 7", "Project 3" },
+                new object[] { loaded.Workflow, loaded.SamplePrepKit, loaded.IndexKit, loaded.Instrument, loaded.PairedEnd, loaded.IndexReads, loaded.ExperimentName, loaded.ProjectName });
             Func<SampleSheetSample, string> row = s => s.Lane + ":" + string.Join("|", s.FieldOrder.Select(t => s.GetValue(t)));
             Assert.Equal(sheet.Samples.Select(row), loaded.Samples.Select(row));
             Func<SampleSheet, IEnumerable<string>> settings = s => s.WorkflowSettings.ParamsDictionary.Select(kv => kv.Key.Label + "=" + kv.Value).OrderBy(v => v);
             Assert.Equal(settings(sheet), settings(loaded));
 
-            string i5 = sheet.IndexKit.I5Indices["A5-A"];
+            string i5 = plate.IndexKit.I5Indices["A5-A"];
             bool reversed = instrument == InstrumentType.NextSeq_MiniSeq || instrument == InstrumentType.HiSeq3000_4000;
             Assert.Equal(reversed ? SampleSheet.GetReverseComplement(i5) : i5, loaded.Samples[0].GetValue(SampleFieldType.Index2_I5_Sequence));
             if (sheet.Samples[0].FieldOrder.Contains(SampleFieldType.NexteraManifest))

@@ -84,14 +84,15 @@ namespace RalnedexExperimentManager.Tests
         }
 
         /// <summary>
-        /// Creates a Set A plate with the kit's default layout and samples in A01, B02, C03 and D04
-        /// (table rows 1, 14, 27, 40), and saves it in the plates repository.
+        /// Creates a plate (of Set A unless another kit is named) with the kit's default layout and
+        /// samples in A01, B02, C03 and D04 (table rows 1, 14, 27, 40), and saves it in the plates
+        /// repository.
         /// </summary>
-        string CreatePlate(string name)
+        string CreatePlate(string name, string kit = SetA)
         {
             new PlateWizard().Show(null, null, _main);
             GeneralWizardForm wizard = Wizard();
-            Find<ComboBox>(wizard, "cbIndexKit").SelectedItem = IndexKit.AllKits[SetA];
+            Find<ComboBox>(wizard, "cbIndexKit").SelectedItem = IndexKit.AllKits[kit];
             Next(wizard);
             Find<TextBox>(wizard, "tbPlateID").Text = name;
             Next(wizard);
@@ -138,10 +139,10 @@ namespace RalnedexExperimentManager.Tests
         }
 
         /// <summary>
-        /// Runs the new sheet wizard for one instrument and application, with the plate's samples,
-        /// and returns the saved sheet.
+        /// Runs the new sheet wizard for one instrument and application, with the plates' samples,
+        /// saves the sheet as Finish does once its save dialog gives a path, and returns it.
         /// </summary>
-        SampleSheet CreateSheet(string instrumentButton, Action<GeneralWizardForm> chooseApplication, string plate, string name)
+        SampleSheet CreateSheet(string instrumentButton, Action<GeneralWizardForm> chooseApplication, string name, params string[] plates)
         {
             new Sample_Sheet_Generator.SampleSheetWizard.SampleSheetWizard().Show(null, _main);
             GeneralWizardForm wizard = Wizard();
@@ -155,28 +156,31 @@ namespace RalnedexExperimentManager.Tests
             Next(wizard);
 
             SampleSheetForm samples = (SampleSheetForm)wizard.CurrentPanel;
-            samples.AddSamplesFromPlate(plate);
+            foreach (string plate in plates)
+                samples.AddSamplesFromPlate(plate);
             Assert.Equal("Finish", wizard.NextButton.Text);
-            Next(wizard);
-            Assert.Equal(DialogResult.OK, wizard.DialogResult);
-            return SampleSheet.LoadSheetFromFile(Path.Combine(Program.Settings.SampleSheetRepository, name + ".csv"));
+            string path = Path.Combine(Program.Settings.SampleSheetRepository, name + ".csv");
+            Assert.True(samples.Save(path));
+            return SampleSheet.LoadSheetFromFile(path);
         }
 
         [Fact]
-        public void CreateAMiSeqSheetFromAPlateThenEditIt()
+        public void CreateAMiSeqSheetFromPlatesOfTwoKitsThenEditIt()
         {
-            string plate = CreatePlate("PlateM");
+            string plateA = CreatePlate("PlateM");
+            string plateB = CreatePlate("PlateN", "Ralnedex DualIndex Set B");
             SampleSheet sheet = CreateSheet("buttonMiSeq", wizard =>
             {
                 Find<ThreeStateButton>(wizard, "buttonOther").PerformClick();
                 Next(wizard);
-            }, plate, "RunM");
+            }, "RunM", plateA, plateB);
 
             Assert.Equal(InstrumentType.MiSeq, sheet.Instrument);
             Assert.Equal("Ralnedex FASTQ Only", sheet.Application);
-            Assert.Equal(SetA, sheet.IndexKit.Name);
-            Assert.Equal(new[] { "PlateM-1", "PlateM-14", "PlateM-27", "PlateM-40" }, sheet.Samples.Select(s => s.SampleID));
+            Assert.Equal("Ralnedex DualIndex Sets A+B", sheet.IndexKit.Name);
+            Assert.Equal(new[] { "PlateM-1", "PlateM-14", "PlateM-27", "PlateM-40", "PlateN-1", "PlateN-14", "PlateN-27", "PlateN-40" }, sheet.Samples.Select(s => s.SampleID));
             Assert.Equal("CGAGGTAG", sheet.Samples[1].GetValue(SampleFieldType.Index1_I7_Sequence));
+            Assert.Equal("B7-02-B", sheet.Samples[5].GetValue(SampleFieldType.Index1_I7_ID));
 
             _main.EditSampleSheet(Path.Combine(Program.Settings.SampleSheetRepository, "RunM.csv"));
             GeneralWizardForm edit = Wizard();
@@ -186,8 +190,9 @@ namespace RalnedexExperimentManager.Tests
             grid.ClearSelection();
             grid.Rows[0].Selected = true;
             ((SampleSheetForm)edit.CurrentPanel).RemoveSelectedSamples();
-            Next(edit);
-            Assert.Equal(3, SampleSheet.LoadSheetFromFile(Path.Combine(Program.Settings.SampleSheetRepository, "RunM.csv")).Samples.Count);
+            string edited = Path.Combine(_dir, "RunM-edited.csv");
+            Assert.True(((SampleSheetForm)edit.CurrentPanel).Save(edited));
+            Assert.Equal(7, SampleSheet.LoadSheetFromFile(edited).Samples.Count);
         }
 
         [Fact]
@@ -199,7 +204,7 @@ namespace RalnedexExperimentManager.Tests
                 Find<RadioButton>(wizard, "rb2k52k").Checked = true;
                 Next(wizard);
                 Next(wizard);
-            }, plate, "RunH");
+            }, "RunH", plate);
 
             Assert.Equal(InstrumentType.HiSeq1500_2500, sheet.Instrument);
             Assert.Equal("Ralnedex HiSeq FASTQ Only", sheet.Application);

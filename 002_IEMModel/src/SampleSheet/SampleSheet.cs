@@ -17,6 +17,7 @@ namespace IEM.Model.SampleSheet
       { "Workflow", "Workflow" }, { "Application", "Application" }, { "Instrument Type", "Instrument Type" },
       { "Assay", "Assay" }, { "Index Adapters", "Index Adapters" }, { "Description", "Description" },
       { "InvestigatorName", "Investigator Name" }, {"ExperimentName", "Experiment Name"}, { "Chemistry", "Chemistry" },
+      { "ProjectName", "Project Name" },
     };
 
     protected const string TruSightFlag = "HLA";  
@@ -314,6 +315,10 @@ namespace IEM.Model.SampleSheet
             if (!string.IsNullOrEmpty(ExperimentName))
             {
               writer.WriteLine(_sampleSheetNames["ExperimentName"] + "," + ExperimentName);
+            }
+            if (!string.IsNullOrEmpty(ProjectName))
+            {
+              writer.WriteLine(_sampleSheetNames["ProjectName"] + "," + ProjectName);
             }
           };
 
@@ -810,6 +815,10 @@ namespace IEM.Model.SampleSheet
       if (header.Params.ContainsKey(e))
       {
         ExperimentName = header.Params[e];
+      }
+      if (header.Params.ContainsKey("Project Name"))
+      {
+        ProjectName = header.Params["Project Name"];
       }
       // Parse header params
       Date = DateTime.Parse(header.Params["Date"]);

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using IEM.Model.Kits;
 using IEM.Model.Sample;
 using IEM.Model.SamplePlate;
 using IEM.Model.SampleSheet;
@@ -13,7 +14,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
 {
     /// <summary>
     /// Last page of the sample sheet wizard: the table of samples, filled from plate files. Finish
-    /// checks the sheet and saves it as a .csv in the sample sheet repository.
+    /// asks where to save the .csv, then checks the sheet and saves it.
     /// </summary>
     public class SampleSheetForm : GeneralWizardPanel
     {
@@ -21,7 +22,6 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         private DataGridView gridSamples;
         private Button buttonAddPlate;
         private Button buttonRemove;
-        private Label labelCount;
         private List<SampleFieldType> _fieldOrder = new List<SampleFieldType>();
         private bool _filling = false;
 
@@ -32,7 +32,6 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
 
             buttonAddPlate = new Button { Text = "Add Samples From Plate...", Location = new Point(0, 0), Size = new Size(190, 28) };
             buttonRemove = new Button { Text = "Remove Selected Samples", Location = new Point(200, 0), Size = new Size(190, 28) };
-            labelCount = new Label { Location = new Point(400, 6), AutoSize = true };
             gridSamples = new DataGridView
             {
                 Name = "gridSamples",
@@ -48,7 +47,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             gridSamples.CellValueChanged += gridSamples_CellValueChanged;
             gridSamples.CurrentCellDirtyStateChanged += (s, e) => gridSamples.CommitEdit(DataGridViewDataErrorContexts.Commit);
 
-            Controls.AddRange(new Control[] { buttonAddPlate, buttonRemove, labelCount, gridSamples });
+            Controls.AddRange(new Control[] { buttonAddPlate, buttonRemove, gridSamples });
             Size = new Size(860, 500);
             gridSamples.Size = new Size(Width, Height - 34);
         }
@@ -93,10 +92,6 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
                 gridSamples.Rows[gridSamples.Rows.Add()].Tag = sample;
             foreach (DataGridViewRow row in gridSamples.Rows)
                 ShowSample(row);
-
-            labelCount.Text = _sheet.MaxNumberOfSamples.HasValue
-                ? String.Format("{0} of at most {1} samples", _sheet.Samples.Count, _sheet.MaxNumberOfSamples)
-                : String.Format("{0} samples", _sheet.Samples.Count);
             _filling = false;
         }
 
@@ -139,7 +134,10 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         {
             using (OpenFileDialog dialog = new OpenFileDialog())
             {
-                string extension = Settings.GetPlateExtension(_sheet);
+                // A virtual kit takes the plates of its child kits.
+                string extension = _sheet.IndexKit.IsVirtualKit
+                    ? String.Join(";*", _sheet.IndexKit.ChildIndexKits.Select(c => Settings.GetPlateExtension(IndexKit.GetIndexKit(c.Item1), _sheet.IndexReads)))
+                    : Settings.GetPlateExtension(_sheet);
                 dialog.Filter = String.Format("Sample plates (*{0})|*{0}", extension);
                 dialog.InitialDirectory = Ralnedex_Experiment_Manager_1._3.Program.Settings.PlatesRepository;
                 if (dialog.ShowDialog(this) != DialogResult.OK)
@@ -179,9 +177,25 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
         }
 
         /// <summary>
-        /// Checks the sheet and saves it; any error is shown and keeps the page open.
+        /// Asks where to save the sheet, as the plate page does, then saves it; Cancel or any
+        /// error keeps the page open.
         /// </summary>
         public override bool NextPressed()
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Filter = "Sample sheets (*.csv)|*.csv";
+                dialog.DefaultExt = "csv";
+                dialog.InitialDirectory = Ralnedex_Experiment_Manager_1._3.Program.Settings.SampleSheetRepository;
+                dialog.FileName = _sheet.ID;
+                return dialog.ShowDialog(this) == DialogResult.OK && Save(dialog.FileName);
+            }
+        }
+
+        /// <summary>
+        /// Checks the sheet and writes it to path; any error is shown and gives false.
+        /// </summary>
+        internal bool Save(string path)
         {
             try
             {
@@ -193,9 +207,8 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
                     if (error != null)
                         throw new Exception(error);
                 }
-                string path = Path.Combine(Ralnedex_Experiment_Manager_1._3.Program.Settings.SampleSheetRepository, _sheet.ID + ".csv");
                 _sheet.ExportToFile(path);
-                _sheet.FileName = _sheet.ID;
+                _sheet.FileName = Path.GetFileNameWithoutExtension(path);
             }
             catch (Exception ex)
             {

@@ -293,6 +293,8 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
                         // - 60 - 10 - 40 = 262 wide.
                         cb.SetBounds(70, 0, groupBox2.Size.Width - 60 - 10 - 40, 25);
                         cb.Sorted = true;
+                        cb.SelectedItem = val;
+                        cb.SelectedIndexChanged += new EventHandler(tbRunID_TextChanged);
                         workflowSpecificControls.Add(param, cb);
                     }
                     else
