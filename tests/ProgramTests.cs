@@ -133,9 +133,16 @@ namespace RalnedexExperimentManager.Tests
             _main.EditPlate(path);
             GeneralWizardForm wizard = Wizard();
             Assert.Equal("PlateA", Find<TextBox>(wizard, "tbPlateID").Text);
+            // An opened plate keeps its index read count: its samples' fields were made for it.
+            Assert.True(Find<RadioButton>(wizard, "rbReads2").Checked);
+            Assert.False(Find<RadioButton>(wizard, "rbReads1").Enabled || Find<RadioButton>(wizard, "rbReads2").Enabled);
             Next(wizard);
             Type(Find<Grid>(wizard, "tableGrid"), 1, 2, "first");
-            Assert.Equal("first", PlateOf(wizard).Samples[0, 0].GetValue(SampleFieldType.SampleName));
+            PlateOf(wizard).Serialize(path);
+            Plate reopened = Plate.Deserialize(path);
+            Assert.Equal(2, reopened.IndexReads);
+            Assert.Equal("first", reopened.Samples[0, 0].GetValue(SampleFieldType.SampleName));
+            Assert.Equal("A5-B", reopened.Samples[1, 1].GetValue(SampleFieldType.Index2_I5_ID));
         }
 
         /// <summary>

@@ -45,6 +45,9 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         _plate.IndexReads = sheet.IndexReads;
         ai.SetNumberOfIndexReads(sheet.IndexReads);
       }
+      // An opened plate keeps its index read count too: its samples' fields were made for it.
+      else if (plate != null)
+        ai.SetNumberOfIndexReads(plate.IndexReads);
 
       // The kit selector appears only for a brand new plate with no sheet, since only then are kit
       // and index reads still unset.
