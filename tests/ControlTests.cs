@@ -6,7 +6,7 @@ using Microsoft.Win32;
 using UIElements;
 using Xunit;
 
-namespace Tests
+namespace RalnedexExperimentManager.Tests
 {
     public class ControlTests
     {

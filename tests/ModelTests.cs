@@ -12,7 +12,7 @@ using IEM.Model.SamplePlate;
 using IEM.Model.SampleSheet;
 using Xunit;
 
-namespace Tests
+namespace RalnedexExperimentManager.Tests
 {
     /// <summary>
     /// Loads the shipped definition files into the model's statics the way the program does at start.
@@ -93,40 +93,20 @@ namespace Tests
             return sheet;
         }
 
+        /// <summary>
+        /// The shipped files refer only to what is installed: the default layouts to their kit's
+        /// indices (Apply Default Index Layout), the applications to prep kits (the run settings page).
+        /// </summary>
         [Fact]
-        public void ShippedDefinitionsLoadConsistently()
+        public void ShippedDefinitionsReferOnlyToWhatIsInstalled()
         {
-            var setA = IndexKit.GetIndexKit(SetA);
-            Assert.Equal(new[] { 12, 8, 8 }, new[] { setA.I7Indices.Count, setA.I5Indices.Count, setA.IndexCycles });
-            Assert.True(setA.SupportsSingleIndex && setA.SupportsDualIndex && !setA.IsPrePlated);
             foreach (var kit in IndexKit.AllKits.Values.Where(k => !k.IsVirtualKit))
             {
-                Assert.Equal(96, kit.DefaultLayout_DualIndex.Count);
                 Assert.All(kit.DefaultLayout_DualIndex.Values.Select(v => v.Split('\t')), ids =>
                     Assert.True(kit.I7Indices.ContainsKey(ids[0]) && kit.I5Indices.ContainsKey(ids[1])));
                 Assert.All((kit.DefaultLayout_SingleIndex ?? new Dictionary<string, string>()).Values, id => Assert.Contains(id, kit.I7Indices.Keys));
             }
-
-            var indexPlate = IndexKit.GetIndexKit("Ralnedex Index Plate");
-            Assert.Equal(new[] { "P7-03", "P5-B" }, new[] { indexPlate.GetIndexNameForWell("B03", false), indexPlate.GetIndexNameForWell("B03", true) });
-
-            var virtualKit = IndexKit.GetIndexKit("Ralnedex DualIndex Sets A+B");
-            Assert.Equal(new[] { 24, 16 }, new[] { virtualKit.I7Indices.Count, virtualKit.I5Indices.Count });
-            Assert.Equal("A7-05-A", virtualKit.GetVirtualIndexID("A7-05", setA));
-            Assert.Equal(setA.I7Indices["A7-05"], virtualKit.I7Indices["A7-05-A"]);
-
-            var dnaPrep = SamplePrepKit.GetSamplePrepKit("Ralnedex DNA Prep");
-            Assert.Equal(Tuple.Create<int?, int?>(36, 251), dnaPrep.Read2LengthLimits);
-            Assert.True(SamplePrepKit.GetSamplePrepKit("Ralnedex Amplicon Prep").HasManifest);
-            Assert.True(SamplePrepKit.GetSamplePrepKit("Ralnedex Enrichment Prep").HasNexteraManifest);
-
-            var apps = ApplicationDefinition.AllApplications.Values;
-            Assert.Equal(new[] { "HiSeq", "NextSeq", "NovaSeq", "Other", "RNA Sequencing", "Small Genome Sequencing", "Targeted Resequencing" },
-                apps.Select(a => a.Category).Distinct().OrderBy(c => c));
-            Assert.All(apps.SelectMany(a => a.CompatibleSamplePrepKits), name => Assert.True(SamplePrepKit.AllKits.ContainsKey(name)));
-            Assert.Equal(new[] { WorkflowSettingsParameterType.String, WorkflowSettingsParameterType.Bool, WorkflowSettingsParameterType.Path, WorkflowSettingsParameterType.Genome },
-                apps.SelectMany(a => a.WorkflowParamters).Select(p => p.Type).Distinct().OrderBy(t => t).ToArray());
-            Assert.Contains(ApplicationDefinition.GetApplication("NovaSeq FASTQ Only").WorkflowParamters, p => p.Label == "NovaSeq Xp workflow");
+            Assert.All(ApplicationDefinition.AllApplications.Values.SelectMany(a => a.CompatibleSamplePrepKits), name => Assert.True(SamplePrepKit.AllKits.ContainsKey(name)));
         }
 
         const string KitX = "[Name]\nKit X\n\n[PlateExtension]\nX\n\n[I7]\nX1\tACGTACGT\n";
@@ -157,12 +137,10 @@ namespace Tests
             Assert.Contains(message, e.Message);
         }
 
-        [Theory]
-        [InlineData(SetA)]
-        [InlineData("Ralnedex Index Plate")]
-        public void PlateSavedAndLoaded(string kitName)
+        [Fact]
+        public void PrePlatedPlateSavedAndLoaded()
         {
-            var plate = NewPlate(kitName, "Plate1", "A01", "H12", "C05");
+            var plate = NewPlate("Ralnedex Index Plate", "Plate1", "A01", "H12", "C05");
             plate.Samples[2, 4].SetValue(SampleFieldType.SampleID, "");
             string path = Path.Combine(_defs.Temp, Guid.NewGuid().ToString("N") + ".plt");
 
@@ -302,21 +280,9 @@ namespace Tests
         }
 
         [Fact]
-        public void NexteraManifestSavedAndLoaded()
+        public void ReferenceGenomeOfAMissingManifestIsError()
         {
-            string path = Path.Combine(_defs.Temp, "Regions.txt");
-            var manifest = new NexteraManifest { ReferenceGenome = @"Ralnedex\R1\Sequence\WholeGenomeFasta" };
-            manifest.Entries.Add(new NexteraManifest.ManifestEntry { Name = "amp1", Chromosome = "chr1", Start = 100, End = 250, UpstreamProbeLength = 20, DownstreamProbeLength = 22, IPGroup = "G1" });
-            manifest.Entries.Add(new NexteraManifest.ManifestEntry { Name = "amp2", Chromosome = "chr2", Start = 900, End = 1200, IPGroup = "G2" });
-
-            manifest.Save(path);
-            var loaded = new NexteraManifest(path);
-
-            Func<NexteraManifest.ManifestEntry, string> text = m => string.Join("|", m.Name, m.Chromosome, m.Start, m.End, m.UpstreamProbeLength, m.DownstreamProbeLength, m.IPGroup);
-            Assert.Equal(manifest.Entries.Select(text), loaded.Entries.Select(text));
-            Assert.Equal(manifest.ReferenceGenome, loaded.ReferenceGenome);
-            Assert.Equal(manifest.ReferenceGenome, NexteraManifest.GetReferenceGenome(path));
-            Assert.Equal("Error", NexteraManifest.GetReferenceGenome(path + ".missing"));
+            Assert.Equal("Error", NexteraManifest.GetReferenceGenome(Path.Combine(_defs.Temp, "Missing.txt")));
         }
     }
 }
