@@ -12,7 +12,7 @@ namespace SourceGrid2.DataModels
     }
 
     /// <summary>Edits a cell with a text box; the text is converted to the value type on commit.</summary>
-    internal class EditorTextBox : IDataModel, IValidator
+    public class EditorTextBox : IDataModel, IValidator
     {
         private Type _valueType;
         private EditableMode _editableMode = EditableMode.DoubleClick | EditableMode.F2Key | EditableMode.AnyKey;
@@ -52,7 +52,7 @@ namespace SourceGrid2.DataModels
     /// Edits a cell with a drop-down of its StandardValues. When the values are not exclusive the
     /// drop-down also takes typed text.
     /// </summary>
-    public class EditorComboBox : IDataModel, IValidator
+    public class EditorComboBox : EditorTextBox
     {
         public delegate int FilterHandler(int index);
 
@@ -62,40 +62,14 @@ namespace SourceGrid2.DataModels
         /// </summary>
         public event FilterHandler PreFilterSelectionEvent;
 
-        private Type _valueType;
-        private EditableMode _editableMode = EditableMode.SingleClick | EditableMode.DoubleClick | EditableMode.F2Key | EditableMode.AnyKey;
-        private ICollection _standardValues;
-        private string _nullDisplayString;
         private bool _standardValuesExclusive;
 
         public EditorComboBox(Type valueType, ICollection standardValues, bool standardValuesExclusive)
+            : base(valueType)
         {
-            _valueType = valueType;
-            _standardValues = standardValues;
+            EditableMode |= EditableMode.SingleClick;
+            StandardValues = standardValues;
             _standardValuesExclusive = standardValuesExclusive;
-        }
-
-        public EditableMode EditableMode
-        {
-            get { return _editableMode; }
-            set { _editableMode = value; }
-        }
-
-        public ICollection StandardValues
-        {
-            get { return _standardValues; }
-            set { _standardValues = value; }
-        }
-
-        public string NullDisplayString
-        {
-            get { return _nullDisplayString; }
-            set { _nullDisplayString = value; }
-        }
-
-        internal Type ValueType
-        {
-            get { return _valueType; }
         }
 
         internal bool StandardValuesExclusive

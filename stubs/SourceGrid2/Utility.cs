@@ -28,9 +28,6 @@ namespace SourceGrid2
 
         internal static Type ValueTypeOf(IDataModel model)
         {
-            EditorComboBox combo = model as EditorComboBox;
-            if (combo != null)
-                return combo.ValueType;
             EditorTextBox text = model as EditorTextBox;
             return text != null ? text.ValueType : typeof(string);
         }
