@@ -116,6 +116,8 @@ namespace Sample_Sheet_Generator.GeneralWizard
 
             panel.WillShow();
             panel.Dock = panel.FillWindow ? DockStyle.Fill : DockStyle.None;
+            panel.AutoSize = !panel.FillWindow;
+            panel.AutoSizeMode = AutoSizeMode.GrowOnly;
             panel.Location = new Point(10, 10);
             _pageArea.Controls.Add(panel);
             panel.Loaded();
