@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -23,6 +24,26 @@ namespace RalnedexExperimentManager.Tests
         class ReleasableButton : ThreeStateButton
         {
             public void Release() { buttonUp(); }
+        }
+
+        /// <summary>
+        /// Runs the action, closing each modal dialog that it opens; gives the dialogs' type names.
+        /// </summary>
+        internal static List<string> Dismissing(Action action)
+        {
+            var dialogs = new List<string>();
+            EventHandler close = (s, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    dialogs.Add(dialog.GetType().Name);
+                    dialog.Close();
+                }
+            };
+            Application.Idle += close;
+            try { action(); }
+            finally { Application.Idle -= close; }
+            return dialogs;
         }
 
         [Theory]
@@ -78,6 +99,11 @@ namespace RalnedexExperimentManager.Tests
 
                 reopened.Path = first;
                 Assert.Equal(new[] { first, second }, history(newBox()));
+
+                var empty = newBox();
+                empty.Path = "";
+                Button browse = empty.Controls.Find("buttonBrowse", true).Cast<Button>().Single();
+                Assert.Equal(new[] { "DialogForm" }, Dismissing(browse.PerformClick));
             }
             finally
             {

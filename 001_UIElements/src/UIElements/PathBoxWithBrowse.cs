@@ -227,6 +227,7 @@ namespace UIElements {
                     if( item.Length > 0 )	// We ignore zero length strings 
                         comboBoxPath.Items.Add( item );
                 }
+                regkey.Close();
             }
         }
 
@@ -241,11 +242,12 @@ namespace UIElements {
                     string value = "";
 
                     // use a string for the history	
+                    int count = selectedpath != null ? 1 : 0;
                     foreach( string pathitem in comboBoxPath.Items ) {
                         // Any existing copy of the selected path is dropped here and added again
                         // at the front. For example, items A, B, C with B selected are saved as
-                        // "B|A|C".
-                        if( pathitem != selectedpath ) {
+                        // "B|A|C". Items past MaxHistoryLength are not saved.
+                        if( pathitem != selectedpath && count++ < _maxHistory ) {
                             value += pathitem + "|";
                         }
                     }
@@ -263,6 +265,7 @@ namespace UIElements {
 
                     // Save the history in the registry.
                     regkey.SetValue( "Paths", value );
+                    regkey.Close();
                 }
             }
         }
@@ -273,6 +276,7 @@ namespace UIElements {
                 if( components != null ) {
                     components.Dispose();
                 }
+                _timer.Dispose();
             }
             base.Dispose( disposing );
         }
@@ -420,7 +424,7 @@ namespace UIElements {
                     // TextChanged go through the normal delayed check.
                     base.Validate();	// This just causes enough 'focus'-type events to make the TextChanged arrive and get processed.
                 }
-
+                dlg.Dispose();
             }
             else {
                 OpenFileDialog dlg = new OpenFileDialog();
@@ -439,6 +443,7 @@ namespace UIElements {
                     comboBoxPath.Text = dlg.FileName;
                     base.Validate();	// This just causes enough 'focus'-type events to make the TextChanged arrive and get processed.
                 }
+                dlg.Dispose();
             }
         }
 
@@ -578,7 +583,8 @@ namespace UIElements {
 
             switch( keyc ) {
                 case Keys.Return:
-                    // Return checks the text immediately instead of waiting for the typing delay.
+                    // Return checks the text immediately, and any pending delayed check is dropped.
+                    _timer.Stop();
                     TextChangedInUIThread();
                     break;
             }

@@ -265,6 +265,7 @@ namespace UIElements
             // Text fills the space from the image bottom to the control bottom, centered both
             // ways, with 5 px side margins.
             g.DrawString(Text, Font, _selected ? Brushes.Black: Brushes.Black, g2, format);
+            format.Dispose();
         }
             #region Event handling
 

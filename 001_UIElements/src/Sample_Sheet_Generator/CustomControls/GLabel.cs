@@ -97,6 +97,7 @@ namespace Sample_Sheet_Generator.CustomControls
             RectangleF textrect = new RectangleF(0,
                                                  labelheight / 2 - Font.Height / 2, Width, labelheight);
             e.Graphics.DrawString(Text, Font, brush1, textrect, drawFormat1);
+            topBrush.Dispose(); brush1.Dispose(); drawFormat1.Dispose();
         }
     }
 }

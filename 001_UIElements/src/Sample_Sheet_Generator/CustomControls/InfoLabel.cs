@@ -52,6 +52,7 @@ namespace Sample_Sheet_Generator.CustomControls
                 RectangleF textRect = new RectangleF(20, this.Height / 2 - this.Font.Height / 2, this.Width - 40,
                     this.Font.Height);
                 e.Graphics.DrawString(Text, this.Font, textBrush, textRect, drawFormat);
+                topBrush.Dispose(); textBrush.Dispose(); drawFormat.Dispose();
                 e.Graphics.ResetClip();
             }
         }
