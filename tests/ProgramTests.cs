@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -15,6 +16,8 @@ using Sample_Sheet_Generator.GeneralWizard;
 using Sample_Sheet_Generator.NewPlateWizard;
 using Sample_Sheet_Generator.SampleSheetWizard;
 using SourceGrid2;
+using SourceGrid2.DataModels;
+using SourceLibrary.ComponentModel.Validator;
 using UIElements;
 using Xunit;
 
@@ -145,6 +148,26 @@ namespace RalnedexExperimentManager.Tests
             Assert.Equal("A5-B", reopened.Samples[1, 1].GetValue(SampleFieldType.Index2_I5_ID));
         }
 
+        [Fact]
+        public void APlatesManifestListOpensTheManifestEditorForNewAndAPickerForEdit()
+        {
+            new PlateWizard().Show(null, null, _main);
+            GeneralWizardForm wizard = Wizard();
+            Find<ComboBox>(wizard, "cbIndexKit").SelectedItem = IndexKit.AllKits["Ralnedex Enrichment Prep"];
+            Next(wizard);
+            Find<TextBox>(wizard, "tbPlateID").Text = "PlateX";
+            Next(wizard);
+            const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+            var manifests = (EditorComboBox)typeof(NewPlateForm).GetField("_ManifestEditor", hidden).GetValue(wizard.CurrentPanel);
+            var pick = (EditorComboBox.FilterHandler)typeof(EditorComboBox).GetField("PreFilterSelectionEvent", hidden).GetValue(manifests);
+            int count = ((IValidator)manifests).StandardValues.Count;
+            Assert.Equal(new[] { "-", "New...", "Edit..." }, ((IValidator)manifests).StandardValues.Cast<string>().Skip(count - 3));
+
+            Assert.Equal(new[] { "NewManifestForm" }, ControlTests.Dismissing(() => Assert.Equal(-1, pick(count - 2))));
+            Assert.Equal(new[] { "DialogForm" }, ControlTests.Dismissing(() => Assert.Equal(-1, pick(count - 1))));
+            wizard.Close();
+        }
+
         /// <summary>
         /// Runs the new sheet wizard for one instrument and application, with the plates' samples,
         /// saves the sheet as Finish does once its save dialog gives a path, and returns it.
@@ -176,14 +199,19 @@ namespace RalnedexExperimentManager.Tests
         {
             string plateA = CreatePlate("PlateM");
             string plateB = CreatePlate("PlateN", "Ralnedex DualIndex Set B");
+            Genome.AllGenomes = new List<Genome> { new Genome(Path.Combine(_dir, "Mouse"), "Mouse") };
+            Func<GeneralWizardForm, ComboBox> genome = wizard => Find<TableLayoutPanel>(wizard, "tableLayoutPanel1").Controls.Cast<Control>().SelectMany(p => p.Controls.OfType<ComboBox>()).Single();
             SampleSheet sheet = CreateSheet("buttonMiSeq", wizard =>
             {
-                Find<ThreeStateButton>(wizard, "buttonOther").PerformClick();
+                // A category shown again keeps the application picked in it before.
+                foreach (string category in new[] { "buttonRNA", "buttonOther", "buttonRNA" })
+                    Find<ThreeStateButton>(wizard, category).PerformClick();
                 Next(wizard);
+                genome(wizard).SelectedItem = "Mouse";
             }, "RunM", plateA, plateB);
 
             Assert.Equal(InstrumentType.MiSeq, sheet.Instrument);
-            Assert.Equal("Ralnedex FASTQ Only", sheet.Application);
+            Assert.Equal("Ralnedex RNA Counts", sheet.Application);
             Assert.Equal("Ralnedex DualIndex Sets A+B", sheet.IndexKit.Name);
             Assert.Equal(new[] { "PlateM-1", "PlateM-14", "PlateM-27", "PlateM-40", "PlateN-1", "PlateN-14", "PlateN-27", "PlateN-40" }, sheet.Samples.Select(s => s.SampleID));
             Assert.Equal("CGAGGTAG", sheet.Samples[1].GetValue(SampleFieldType.Index1_I7_Sequence));
@@ -192,6 +220,7 @@ namespace RalnedexExperimentManager.Tests
             _main.EditSampleSheet(Path.Combine(Program.Settings.SampleSheetRepository, "RunM.csv"));
             GeneralWizardForm edit = Wizard();
             Assert.Equal("RunM", Find<TextBox>(edit, "tbRunID").Text);
+            Assert.Equal("Mouse", genome(edit).SelectedItem);
             Next(edit);
             DataGridView grid = Find<DataGridView>(edit, "gridSamples");
             grid.ClearSelection();
@@ -200,6 +229,7 @@ namespace RalnedexExperimentManager.Tests
             string edited = Path.Combine(_dir, "RunM-edited.csv");
             Assert.True(((SampleSheetForm)edit.CurrentPanel).Save(edited));
             Assert.Equal(7, SampleSheet.LoadSheetFromFile(edited).Samples.Count);
+            Assert.Contains("ReferenceGenome,Mouse", File.ReadAllLines(edited));
         }
 
         [Fact]

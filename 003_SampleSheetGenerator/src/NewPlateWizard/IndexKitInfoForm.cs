@@ -22,12 +22,14 @@ namespace Sample_Sheet_Generator.NewPlateWizard
     {
         private Plate _plate;
         private bool _indexReadsFixed = false;
+        private bool _showBackButton;
 
         #region ctor and UI components
 
         public IndexKitInfoForm(Plate plate, bool showBackButton)
         {
             _plate = plate;
+            _showBackButton = showBackButton;
 
             SubTitle = "Sample Plate Wizard - Plate Parameters";
 
@@ -68,7 +70,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             // Enable it by default
             tbPlateID_TextChanged(null, null);
 
-            BackButton.Visible = false;
+            BackButton.Visible = _showBackButton;
         }
 
         /// <summary>

@@ -177,8 +177,8 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                         // leading ones.
                         filename = Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(filename)))) + "." + ext;
                     }
-                    // A failure here is shown in a message box, and the method still returns true,
-                    // so the wizard moves on. It returns false only when the dialog is cancelled.
+                    // A failure here is shown in a message box and returns false, as a cancelled
+                    // dialog does, so the wizard stays open.
                     _plate.Serialize(filename);
 
                 }
@@ -188,7 +188,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             catch (Exception err)
             {
                 MessageBox.Show(err.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-
+                return false;
             }
 
             return true;
@@ -251,9 +251,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
             get
             {
-                // Both branches return the double-click editor, so the radio buttons do not change
-                // which editor is used.
-                return rbEditOnClick.Checked ? _valueEditorDoubleClick : _valueEditorDoubleClick;
+                return rbEditOnClick.Checked ? _valueEditorSingleClick : _valueEditorDoubleClick;
             }
         }
 
@@ -702,9 +700,10 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
         private void rbEditOnClick_CheckedChanged(object sender, EventArgs e)
         {
-            // While an index field is shown, the cells keep their index drop-downs instead of
+            // While an index or manifest field is shown, the cells keep their drop-downs instead of
             // being switched to the text editor.
-            if (_plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I5_LABEL || _plate.Samples[0,0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I7_LABEL) 
+            if (_plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I5_LABEL || _plate.Samples[0,0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I7_LABEL
+                || _plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.NEXTERA_MANIFEST_LABEL) 
                 return;
 
 
@@ -839,6 +838,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                     }
                     plateGraphic1.Invalidate();
                 }
+                updateIndexComboBoxes();
             }
             catch (Exception err)
             {
@@ -902,10 +902,9 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         private void showToolTip()
         {
             toolTip1.ToolTipTitle = "Plate Samples";
-            toolTip1.InitialDelay = 0;
-            // AutomaticDelay also resets InitialDelay, so the 0 set on the line before is
-            // overwritten.
+            // AutomaticDelay also resets InitialDelay, so the 0 is set after it.
             toolTip1.AutomaticDelay = 10000;
+            toolTip1.InitialDelay = 0;
             toolTip1.ToolTipIcon = ToolTipIcon.Info;
             toolTip1.SetToolTip(rbHelp, "Please enter at least the required information (marked with an *) for the samples in\r\n  in your plate.  You can save a plate without this information, but you will need \r\n  to fill it out once you add these samples to a sample sheet\r\n" +
                     "\r\nTips\r\nIf you enter text with multiple cells selected, all cells will be set with that text.\r\n" +

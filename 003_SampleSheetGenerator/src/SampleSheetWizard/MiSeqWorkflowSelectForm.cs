@@ -159,6 +159,8 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
 					button.Selected = true;
 					button.PerformClick();
 				}
+				else
+					UpdateSheetBasedOnButton(buttons.First(b => b.Selected));
 			}
 
             // Disable next button if no workflows are available for this category

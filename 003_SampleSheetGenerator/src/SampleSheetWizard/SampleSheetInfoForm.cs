@@ -208,6 +208,8 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             {
                 groupBox2.Visible = true;
                 SetBounds(this.Bounds.X, this.Bounds.Y, 865, this.Bounds.Height);
+                foreach (Control removed in tableLayoutPanel1.Controls.Cast<Control>().ToList())
+                    removed.Dispose();
                 tableLayoutPanel1.Controls.Clear();
                 int idx = 0;
                 foreach (WorkflowSettingsParameter param in _sheet.WorkflowSettings.Parameters)
@@ -368,6 +370,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             NewManifestForm newManifestForm = new NewManifestForm();
             newManifestForm.Extension = _sheet.SamplePrepKit.ManifestExtension;
             newManifestForm.ShowDialog();
+            newManifestForm.Dispose();
         }
 
         /// <summary>

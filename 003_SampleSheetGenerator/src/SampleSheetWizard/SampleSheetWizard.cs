@@ -57,8 +57,10 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             wizardForm.WizardPanels.Add(sampleSheetInfoForm);
             wizardForm.WizardPanels.Add(sampleSheetForm);
 
-            // Show is modeless and returns at once, so the result never reflects what the user did
-            // in the wizard.
+            // Without an owner the wizard runs modally and returns true only on OK. With an owner it is
+            // shown modeless and this method always returns false.
+            if (owner == null)
+                return wizardForm.ShowDialog() == DialogResult.OK;
             wizardForm.Show();
 
             wizardForm.Owner = owner;
