@@ -29,7 +29,8 @@ namespace RalnedexExperimentManager.Tests
         [Fact]
         public void PacksFastaIntoIndexDictAndTwoBitFiles()
         {
-            string fasta = WriteFasta(">chr1 BUILD(b1)\nACGTAC\nGTNN\n>chrM CIRCULAR\nACGT\n");
+            // chrM is soft-masked (lowercase); its M5 is that of the uppercase sequence.
+            string fasta = WriteFasta(">chr1 BUILD(b1)\nACGTAC\nGTNN\n>chrM CIRCULAR\nacgt\n");
             var metadata = new List<FastaHeaderMetadata>();
             ReferencePacker.CreatePackedReference(fasta, ref metadata);
 

@@ -53,10 +53,9 @@ namespace IEM.Model {
                 // Clearing the resolver stops the reader from fetching external DTDs or entities.
                 genomeXmlTextReader.XmlResolver = null;
                 genomeDoc.Load( genomeXmlTextReader );
-                // Only children of the document's first node are scanned, so the root element must
-                // come first with no XML declaration before it; non-chromosome children are
-                // skipped.
-                foreach ( XmlNode chromosomeNode in genomeDoc.FirstChild.ChildNodes ) {
+                // Only children of the root element are scanned (an XML declaration before it is
+                // fine); non-chromosome children are skipped.
+                foreach ( XmlNode chromosomeNode in genomeDoc.DocumentElement.ChildNodes ) {
                     if ( chromosomeNode.Name == "chromosome" ) {
                         var chromosome = new Chromosome();
 

@@ -28,11 +28,13 @@ namespace Sample_Sheet_Generator
         public CellField(ICellFieldParent parent, string p_Value) : base(p_Value, typeof(string))
         {
             _parent = parent;
+            VisualModel = model;
         }
 
         public CellField(ICellFieldParent parent, long value) : base(value, typeof(long))
         {
             _parent = parent;
+            VisualModel = model;
         }
 
         /// <summary>

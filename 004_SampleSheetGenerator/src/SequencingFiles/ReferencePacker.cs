@@ -301,8 +301,8 @@ namespace SequencingFiles
                                             referenceOffset = fs.Position - 1;
                                         lineLengthRaw++;
 
-                                        // save for MD5 check
-                                        basesList.Add((byte)b);
+                                        // save for MD5 check (of the uppercase sequence)
+                                        basesList.Add((byte)char.ToUpperInvariant((char)b));
 
                                         uint thisBase = conversionArray[(byte)b];
                                         if (thisBase == 4) {

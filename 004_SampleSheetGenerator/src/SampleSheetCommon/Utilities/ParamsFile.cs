@@ -161,7 +161,7 @@ namespace SampleSheetCommon.Utilities
         {
             if (Lines != null && Lines.Count > 0)
                 return Lines[0];
-            return base.ToString();
+            return "";
         }
         /// <summary>
         /// First line holds the column keys and each later line one row. Short rows are padded with

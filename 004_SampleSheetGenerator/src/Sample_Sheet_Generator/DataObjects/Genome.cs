@@ -44,9 +44,8 @@ namespace Sample_Sheet_Generator.DataObjects
             using (XmlTextReader reader = new XmlTextReader(chrSizesfile))
             {
                 doc.Load(reader);
-                // Expects the root element to be the first node, so a file that starts with an XML
-                // declaration puts the loop on the declaration instead.
-                XmlNode child = doc.FirstChild;
+                // The root element, also when the file starts with an XML declaration.
+                XmlNode child = doc.DocumentElement;
 
                 foreach (XmlNode node in child.ChildNodes)
                 {

@@ -25,8 +25,9 @@ namespace Sample_Sheet_Generator.DataObjects
             ps.Plate = this;
             // Rows and columns outside 1-8 and 1-12 throw IndexOutOfRangeException.
             _samples[row - 1, col - 1] = ps; // knock down one so rows and cols are zero based.
-            // Each call replaces the plate's assay settings with a fresh empty set.
-            _assaySettings = new AssaySettings();
+            // The first call gives the plate an empty set of assay settings; later calls keep them.
+            if (_assaySettings == null)
+                _assaySettings = new AssaySettings();
             return ps;
         }
 

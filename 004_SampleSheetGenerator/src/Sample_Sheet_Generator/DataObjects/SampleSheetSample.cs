@@ -112,11 +112,11 @@ namespace Sample_Sheet_Generator.DataObjects
                 // the genome folder after the manifest.
                 if (sheet.Workflow.Settings.ContainsKey("Genome")  && !sheet.Workflow.Settings.ContainsKey("NexteraManifest")) // Nextera sheets get Genome field after manifest.
                     _fieldOrder.Add(GENOME);
-                // Can add GENOME even when the Genome setting already added it, leaving it twice
-                // in the order.
+                // GENOME is added only once, also when the Genome setting already added it.
                 if (sheet.Workflow.Settings.ContainsKey("OptionalGenome"))
                 {
-                    _fieldOrder.Add(GENOME);
+                    if (!_fieldOrder.Contains(GENOME))
+                        _fieldOrder.Add(GENOME);
                     _data[GENOME].Required = false;
                 }
                 // add any columns that the sample custom parameters specify.
@@ -304,8 +304,8 @@ namespace Sample_Sheet_Generator.DataObjects
         }
 
         /// <summary>
-        /// Fields are matched by their sample sheet column name. Index ID fields are looked up from
-        /// the sequence back to the index name, and keys with no matching field are ignored.
+        /// Fields are matched by their sample sheet column name. Index ID fields are looked up from their
+        /// sequence column back to the index name, and keys with no matching field are ignored.
         /// </summary>
         internal void Parse(Dictionary<string, string> sampleDict)
         {
@@ -313,10 +313,10 @@ namespace Sample_Sheet_Generator.DataObjects
                 if (sampleDict.ContainsKey(_data[s].SampleSheetName))
                 {
                     if (_data[s].Type == DataFieldType.I5_ID)
-                        SetValue(s, _sheet.SamplePrepKit.GetIndexForSequence(sampleDict[_data[s].SampleSheetName], true));
+                        SetValue(s, _sheet.SamplePrepKit.GetIndexForSequence(sampleDict[_data[INDEX2].SampleSheetName], true));
                     else
                         if (_data[s].Type == DataFieldType.I7_ID)
-                        SetValue(s, _sheet.SamplePrepKit.GetIndexForSequence(sampleDict[_data[s].SampleSheetName], false));
+                        SetValue(s, _sheet.SamplePrepKit.GetIndexForSequence(sampleDict[_data[INDEX1].SampleSheetName], false));
                     else
                         SetValue(s, sampleDict[_data[s].SampleSheetName]);
                 }
