@@ -117,6 +117,7 @@ namespace RalnedexExperimentManager.Tests
         [InlineData("IndexKits", KitX, KitX, "Duplicate index adapters 'Kit X'")]
         [InlineData("SamplePrepKits", "[Name]\nPrep X\n\n[Compatible Index Kits]\nKit X\nKit Y\n", null, "references index adapters 'Kit Y' which is not installed")]
         [InlineData("SamplePrepKits", "[Name]\nPrep X\n", "[Name]\nPrep X\n", "Duplicate sample prep kit name 'Prep X'")]
+        [InlineData("SamplePrepKits", "[Name]\nPrep Z\n\n[PlateExtension]\nPZ\n", null, "Prep Z does not contain the field 'I7'")]
         [InlineData("Applications", "[Display Name]\nApp Y\n\n[Workflow Name]\nW\n\n[Compatible Sample Prep Kits]\nPrep X\n", null, "App Y does not contain the field 'Category'")]
         [InlineData("Applications", AppX, AppX, "Duplicate application name 'App X'")]
         public void LoadersRejectBadDefinitions(string kind, string file1, string file2, string message)

@@ -106,8 +106,7 @@ namespace IEM.Model.IO
             if (!pf.Sections.ContainsKey(INDEXKIT_PLATE_EXT) & tryOnly) return;
 
             AssertContainsField(pf, INDEXKIT_PLATE_EXT, indexKit.Name, "index adapters");            
-            // The section's ToString gives its first line. An empty section would yield the
-            // Section type name instead of null.
+            // The section's ToString gives its first line, or "" for an empty section.
             indexKit.PlateExtension = pf.Sections[INDEXKIT_PLATE_EXT].ToString();
 
             // A kit with [ChildIndexKits] is a grouping of other kits and needs no [I7]. Without
@@ -282,7 +281,8 @@ namespace IEM.Model.IO
                 }
             }
 
-            //attempt to load the included index kit in the sample prep file-- if it doesn't exist ignore
+            //attempt to load the included index kit in the sample prep file-- if it doesn't exist ignore;
+            //an included kit that is there but invalid fails the load
             try
             {
                 IndexKit indexKit = new IndexKit();
@@ -296,7 +296,10 @@ namespace IEM.Model.IO
                 indexKit.RequireNexteraManifest = samplePrepKit.HasNexteraManifest;
                 samplePrepKit.IncludedIndexKit = indexKit;
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                throw new Exception(String.Format("Prep workflow '{0}' has invalid index adapters: {1}", samplePrepKit.Name, e.Message), e);
+            }
         }
 
         #endregion
@@ -388,11 +391,10 @@ namespace IEM.Model.IO
             {
                 var paramsDict = pf.Sections[APPLICATION_SETTINGS].Params;
                 // These are presence flags: any value, even "false", counts. Listing
-                // NoCustomPrimers or UseManifestRegionGroups turns the setting off.
+                // NoCustomPrimers turns custom primers off; listing UseManifestRegionGroups turns
+                // region groups on.
                 application.CustomPrimers = !paramsDict.ContainsKey(APPLICATION_NOCUSTOMPRIMERS);
-                // Listing UseManifestRegionGroups sets the property to false, which is the
-                // opposite of the key name.
-                application.UseManifestRegionGroups = !paramsDict.ContainsKey(APPLICATION_SETTINGS_USE_MANIFEST_REGION_GROUPS);
+                application.UseManifestRegionGroups = paramsDict.ContainsKey(APPLICATION_SETTINGS_USE_MANIFEST_REGION_GROUPS);
                 application.IndexingOnly = paramsDict.ContainsKey(APPLICATION_SETTINGS_INDEX_ONLY);
                 application.Warning = paramsDict.ContainsKey(APPLICATION_SETTINGS_WARNING) ? paramsDict[APPLICATION_SETTINGS_WARNING] : string.Empty;
                 if (!string.IsNullOrEmpty(application.Warning))

@@ -56,7 +56,7 @@ namespace IEM.Model.IO
         {
             var endIndex = line.IndexOf(']');
             // Rejects "[]" and headers with no ']'. Anything after ']' is ignored.
-            if (endIndex < 1)
+            if (endIndex < 2)
             {
                 throw new FormatException("Invalid format for params file. " + line + " not a valid section header.");
             }
@@ -183,7 +183,7 @@ namespace IEM.Model.IO
         {
             if (Lines != null && Lines.Count > 0)
                 return Lines[0];
-            return base.ToString();
+            return "";
         }
 
         public List<Dictionary<string, string>> ConvertTable(out string[] keys)

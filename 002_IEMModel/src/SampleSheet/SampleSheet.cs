@@ -180,7 +180,7 @@ namespace IEM.Model.SampleSheet
       }
       if (!valid)
       {
-        throw new Exception("The selected plate has index adapters \"" + plate.IndexKit.Name + "\" which is incompatible with the index adapters for this sample sheet, \"" + SamplePrepKit.Name + "\"");
+        throw new Exception("The selected plate has index adapters \"" + plate.IndexKit.Name + "\" which is incompatible with the index adapters for this sample sheet, \"" + IndexKit.Name + "\"");
       }
 
       if (plate.IndexReads != IndexReads)

@@ -261,26 +261,28 @@ namespace IEM.Model.SampleSheet
 					}
 				}
 
-				// Appends the first matching genome; if none matches nothing is written and the
-				// row is one column short of the header.
+				// Appends the first matching genome; if none matches the column is left empty, so
+				// the row still matches the header.
 				if (_sheet.Application.ToLower() == "human genome resequencing")
 				{
+					sw.Write(",");
 					foreach (var g in IEM.Model.Genome.AllGenomes)
 					{
 						if (g.Name.Contains("Homo_sapiens"))
 						{
-							sw.Write("," + g.Name);
+							sw.Write(g.Name);
 							break;
 						}
 					}
 				}
 				else if (_sheet.Application.ToLower() == "truseq bovine")
 				{
+					sw.Write(",");
 					foreach (var g in IEM.Model.Genome.AllGenomes)
 					{
 						if (g.Name.Contains("Bos_taurus") && g.Name.Contains("UMD3.1"))
 						{
-							sw.Write("," + g.Name);
+							sw.Write(g.Name);
 							break;
 						}
 					}
