@@ -68,6 +68,15 @@ namespace RalnedexExperimentManager.Tests
             buttons[2].Release();
 
             Assert.Equal(new[] { false, false, true, true }, buttons.Concat(new[] { other }).Select(b => b.Selected));
+
+            // A click without the mouse (Space, Enter, PerformClick) selects too.
+            using (var form = new Form())
+            {
+                form.Controls.Add(group);
+                form.Show();
+                buttons[0].PerformClick();
+                Assert.Equal(new[] { true, false, false }, buttons.Select(b => b.Selected));
+            }
         }
 
         [Fact]

@@ -103,7 +103,7 @@ namespace UIElements
 
         /// <summary>
         /// _pressed lasts only from mouse down to mouse up; _selected stays until a sibling is
-        /// released.
+        /// clicked.
         /// </summary>
         private bool _pressed = false; // true if pressed (runs onclick)
         private bool _selected = false; // true if selected - stays on after press
@@ -276,7 +276,16 @@ namespace UIElements
 
             protected void mouseUp(object sender, MouseEventArgs e)
             {
+                _pressed = false;
+                Invalidate();
+            }
+
+            // A click selects the button, whether it comes from the mouse, the keyboard or
+            // PerformClick, so the selection and the Click handlers always agree.
+            protected override void OnClick(EventArgs e)
+            {
                 buttonUp();
+                base.OnClick(e);
             }
 
             protected void buttonDown()
@@ -309,7 +318,6 @@ namespace UIElements
                 }
             
 
-                // Selection follows a release of any mouse button.
                 _selected = true; // select rather than press
             Invalidate();
             }
