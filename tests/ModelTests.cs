@@ -199,6 +199,11 @@ namespace RalnedexExperimentManager.Tests
             Assert.Equal(sheet.Samples.Select(row), loaded.Samples.Select(row));
             Func<SampleSheet, IEnumerable<string>> settings = s => s.WorkflowSettings.ParamsDictionary.Select(kv => kv.Key.Label + "=" + kv.Value).OrderBy(v => v);
             Assert.Equal(settings(sheet), settings(loaded));
+            // Saved again by Excel, every row is padded with commas to the widest one.
+            string[] lines = File.ReadAllLines(path);
+            int width = lines.Max(l => l.Split(',').Length);
+            File.WriteAllLines(path, lines.Select(l => l + new string(',', width - l.Split(',').Length)));
+            Assert.Equal(settings(sheet), settings(SampleSheet.LoadSheetFromFile(path)));
 
             string i5 = plate.IndexKit.I5Indices["A5-A"];
             bool reversed = instrument == InstrumentType.NextSeq_MiniSeq || instrument == InstrumentType.HiSeq3000_4000;

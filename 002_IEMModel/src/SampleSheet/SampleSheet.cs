@@ -742,7 +742,7 @@ namespace IEM.Model.SampleSheet
       foreach (var key in section.Params.Keys.ToList())
       {
         string value = section.Params[key];
-        int firstCommaIndex = value.IndexOf(',');
+        int firstCommaIndex = value == null ? -1 : value.IndexOf(',');
         if (firstCommaIndex != -1)
         {
           section.Params[key] = value.Substring(0, firstCommaIndex);
@@ -775,6 +775,7 @@ namespace IEM.Model.SampleSheet
       if (rows.Sections.ContainsKey("Settings"))
       {
         settings = rows.GetSection("Settings", true);
+        CleanTrailingColumns(settings); // as for [Header]: Excel pads the rows with commas
       }
       else
       {
