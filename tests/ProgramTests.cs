@@ -149,6 +149,25 @@ namespace RalnedexExperimentManager.Tests
         }
 
         [Fact]
+        public void APlateTakenBackToOtherIndexReadsGetsWellsWithTheirColumns()
+        {
+            new PlateWizard().Show(null, null, _main);
+            GeneralWizardForm wizard = Wizard();
+            Find<ComboBox>(wizard, "cbIndexKit").SelectedItem = IndexKit.AllKits[SetA];
+            Next(wizard);
+            Find<TextBox>(wizard, "tbPlateID").Text = "PlateB";
+            Find<RadioButton>(wizard, "rbReads1").Checked = true;
+            Next(wizard);
+            wizard.BackButton.PerformClick();
+            Find<RadioButton>(wizard, "rbReads2").Checked = true;
+            Next(wizard);
+            Plate plate = PlateOf(wizard);
+            Assert.Equal(2, plate.IndexReads);
+            Assert.All(plate.Samples.Cast<PlateSample>(), s => Assert.Contains(SampleFieldType.Index2_I5_ID, s.FieldTypes));
+            wizard.Close();
+        }
+
+        [Fact]
         public void APlatesManifestListOpensTheManifestEditorForNewAndAPickerForEdit()
         {
             new PlateWizard().Show(null, null, _main);

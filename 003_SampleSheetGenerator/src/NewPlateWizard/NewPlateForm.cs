@@ -417,8 +417,9 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                 {
                     plateGrid[row, j + 1] = (cell = new CellField(this, ""));
                     cell.DataModel = CurrentEditModel;
-                    // force a computation of the data fields 
-                    if (_plate.Samples[i - 1, j - 1] == null)
+                    // force a computation of the data fields; a well made before the index reads or
+                    // kit were changed (Back, then Next) is made again with the plate's columns
+                    if (_plate.Samples[i - 1, j - 1] == null || !_plate.Samples[i - 1, j - 1].FieldTypes.SequenceEqual(_plate.ConstructSample().FieldTypes))
                         _plate.ConstructSample(i, j);
                     cell.VisualModel = _plate.Samples[i - 1, j - 1].Valid ? _visualModelValidCell : _visualModelInvalidCell;
 
