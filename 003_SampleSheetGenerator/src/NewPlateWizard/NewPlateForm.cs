@@ -359,6 +359,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             }
 
             plateGrid.BorderStyle = BorderStyle.FixedSingle;
+            List<SampleFieldType> plateColumns = _plate.ConstructSample().FieldTypes;
 
             plateGrid.ColumnsCount = 14;
 
@@ -419,7 +420,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                     cell.DataModel = CurrentEditModel;
                     // force a computation of the data fields; a well made before the index reads or
                     // kit were changed (Back, then Next) is made again with the plate's columns
-                    if (_plate.Samples[i - 1, j - 1] == null || !_plate.Samples[i - 1, j - 1].FieldTypes.SequenceEqual(_plate.ConstructSample().FieldTypes))
+                    if (_plate.Samples[i - 1, j - 1] == null || !_plate.Samples[i - 1, j - 1].FieldTypes.SequenceEqual(plateColumns))
                         _plate.ConstructSample(i, j);
                     cell.VisualModel = _plate.Samples[i - 1, j - 1].Valid ? _visualModelValidCell : _visualModelInvalidCell;
 
