@@ -10,7 +10,6 @@ namespace UIElements
             base.OnKeyPress(e);
 
             // consume all chars except ones from the dna alphabet (plus backspace)
-            String cc = e.KeyChar.ToString();
             char c = Char.ToUpper(e.KeyChar);
 
             // Letters match in either case and are inserted as typed; code 8 is backspace. Any
