@@ -217,10 +217,10 @@ namespace UIElements {
             // empty key and no Paths value. The empty default then yields no items.
             RegistryKey regkey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey( _registryKeyName );
             if( regkey != null ) {
-                string h = (string)regkey.GetValue( "Paths", "" );
+                string history = (string)regkey.GetValue( "Paths", "" );
                 // Entries are separated by '|'. Typed text containing '|' is stripped in
                 // TextChanged, so a typed path cannot split into two entries.
-                string[] paths = h.Split( '|' );
+                string[] paths = history.Split( '|' );
                 comboBoxPath.Items.Clear();
                 for( int i = 0; i < paths.Length; i++ ) {
                     string item = paths[i].Trim();
@@ -579,9 +579,7 @@ namespace UIElements {
         }
 
         private void ComboBoxPath_KeyDown( object sender, System.Windows.Forms.KeyEventArgs e ) {
-            Keys keyc = e.KeyCode;
-
-            switch( keyc ) {
+            switch( e.KeyCode ) {
                 case Keys.Return:
                     // Return checks the text immediately, and any pending delayed check is dropped.
                     _timer.Stop();
