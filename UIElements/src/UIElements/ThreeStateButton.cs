@@ -25,8 +25,7 @@ namespace UIElements
         /// </summary>
         private static Image LoadImage(Assembly thisExe, string name)
         {
-            Stream myStream = thisExe.GetManifestResourceStream(name);
-            return Image.FromStream(myStream);
+            return Image.FromStream(thisExe.GetManifestResourceStream(name));
         }
 
         public object Tag
@@ -138,23 +137,21 @@ namespace UIElements
             float coeffB0 = ((1 - t) * lumb);   // blue
             float coeffB1 = ((1 - t) * lumb);
             float coeffB2 = ((1 - t) * lumb + t);
-            var temp = new float[5][];
-            temp[0] = new[] {coeffR0, coeffR1, coeffR2, 0f, 0f};
-            temp[1] = new[] {coeffG0, coeffG1, coeffG2, 0f, 0f};
-            temp[2] = new[] {coeffB0, coeffB1, coeffB2, 0f, 0f};
-            temp[3] = new[] {0f, 0f, 0f, 1f, 0f};
-            temp[4] = new[] {0f, 0f, 0f, 0f, 1f};
-            var matrix1 = temp;
+            var matrix1 = new float[5][];
+            matrix1[0] = new[] {coeffR0, coeffR1, coeffR2, 0f, 0f};
+            matrix1[1] = new[] {coeffG0, coeffG1, coeffG2, 0f, 0f};
+            matrix1[2] = new[] {coeffB0, coeffB1, coeffB2, 0f, 0f};
+            matrix1[3] = new[] {0f, 0f, 0f, 1f, 0f};
+            matrix1[4] = new[] {0f, 0f, 0f, 0f, 1f};
 
-            var temp2 = new float[5][];
+            var matrix2 = new float[5][];
             // With the offset row this maps each channel c to 1 - 0.85c: white becomes 0.15, black
             // becomes 1.0.
-            temp2[0] = new[] { -0.85f, 0f, 0f, 0f, 0f };
-            temp2[1] = new[] { 0, -0.85f, 0f, 0f, 0f };
-            temp2[2] = new[] { 0, 0, -0.85f, 0f, 0f };
-            temp2[3] = new[] { 0f, 0f, 0f, 1f, 0f };
-            temp2[4] = new[] { 1f, 1f, 1f, 0f, 1f };
-            var matrix2 = temp2;
+            matrix2[0] = new[] { -0.85f, 0f, 0f, 0f, 0f };
+            matrix2[1] = new[] { 0, -0.85f, 0f, 0f, 0f };
+            matrix2[2] = new[] { 0, 0, -0.85f, 0f, 0f };
+            matrix2[3] = new[] { 0f, 0f, 0f, 1f, 0f };
+            matrix2[4] = new[] { 1f, 1f, 1f, 0f, 1f };
 
             // matrix2 acts first, then matrix1; since matrix1 keeps grays, white still ends at
             // 0.15 and black at 1.0. Alpha is unchanged.
@@ -168,9 +165,7 @@ namespace UIElements
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Graphics g = e.Graphics;
-            Rectangle buttonRect = ClientRectangle;
-            DrawButton(g, buttonRect);
+            DrawButton(e.Graphics, ClientRectangle);
         }
 
 
@@ -259,12 +254,12 @@ namespace UIElements
             format.LineAlignment = StringAlignment.Center;
 
             // draw text
-            Rectangle g2 = new Rectangle(5,
+            Rectangle textRect = new Rectangle(5,
                                         imageRectangle.Bottom, Width - 10, Height-imageRectangle.Bottom);
 
             // Text fills the space from the image bottom to the control bottom, centered both
             // ways, with 5 px side margins.
-            g.DrawString(Text, Font, _selected ? Brushes.Black: Brushes.Black, g2, format);
+            g.DrawString(Text, Font, Brushes.Black, textRect, format);
             format.Dispose();
         }
             #region Event handling
