@@ -170,7 +170,7 @@ namespace SequencingFiles
             string fastaIndexFai = fastaPath + ".fai"; // creates an index of the fasta reference
             // The .dict file takes the FASTA name without its extension, while the other outputs
             // add a suffix to the full name.
-            string directory = Path.Combine(genomeDir, Path.GetFileNameWithoutExtension(fastaPath)) + ".dict"; // picard's reference index
+            string dictFilePath = Path.Combine(genomeDir, Path.GetFileNameWithoutExtension(fastaPath)) + ".dict"; // picard's reference index
             string dotFastaIdx = fastaPath + ".idx"; // used to find references found with the packed bases, with their offset indices. Similar to .fai, but special to index2bpb
             string packedFile = fastaPath + ".2bpb"; // the localized 2-bit per base file 
             string vldFilePath = fastaPath + ".vld"; // used to mark valid regions - regions with actual bases and not just Ns or Xs.
@@ -261,13 +261,13 @@ namespace SequencingFiles
                                             // start of the .vld file, ended by a newline, ahead of
                                             // the binary region pairs.
                                             vldWriter.Write(convertedRef);
-                                            vldWriter.Write((char)'\n');
+                                            vldWriter.Write('\n');
                                         }
-                                        var decRefMatch = refNameExtract.Match(line);
-                                        if (!decRefMatch.Success) {
+                                        var refNameMatch = refNameExtract.Match(line);
+                                        if (!refNameMatch.Success) {
                                             throw new ApplicationException(string.Format("Unable to extract the reference name in {0} from line: {1}", fastaPath, line));
                                         }
-                                        currentReferenceName = decRefMatch.Groups[1].Value;
+                                        currentReferenceName = refNameMatch.Groups[1].Value;
                                         // -1 marks that the first sequence byte has not been seen
                                         // yet, so the next base sets the byte offset.
                                         referenceOffset = -1;
@@ -387,7 +387,7 @@ namespace SequencingFiles
 
                 // These files are written only after the whole FASTA has been read, because every
                 // entry needs its finished length and checksum.
-                using (StreamWriter dictStream = new StreamWriter(new FileStream(directory, FileMode.Create))) {
+                using (StreamWriter dictStream = new StreamWriter(new FileStream(dictFilePath, FileMode.Create))) {
                     using (StreamWriter faiStream = new StreamWriter(new FileStream(fastaIndexFai, FileMode.Create))) {
                         faiStream.NewLine = dictStream.NewLine = "\n"; // Unix-style EOLs
 
