@@ -60,10 +60,10 @@ namespace SampleSheetCommon.Utilities
         /// </summary>
         private string getSectionName(string line)
         {
-            int b4 = line.IndexOf(']');
-            if (b4 < 1)
+            int closeBracket = line.IndexOf(']');
+            if (closeBracket < 1)
                 throw new FormatException("Invalid format for params file. " + line + " not a valid section header.");
-            return line.Substring(1, b4 - 1);
+            return line.Substring(1, closeBracket - 1);
         }
 
         /// <summary>
