@@ -92,18 +92,18 @@ namespace Sample_Sheet_Generator.DataObjects
                         }
                         break;
                     }
-                    PlateSample wc;
+                    PlateSample sample;
                     // Kit flags pick the row format: a CAT kit is checked first, then a Nextera
                     // manifest kit, else the plain format.
                     if (result.SamplePrepKit.HasCAT)
-                        wc = AmpliconPlateSample.Parse(line, fileVersion);
+                        sample = AmpliconPlateSample.Parse(line, fileVersion);
                     else
                         if (result.SamplePrepKit.HasNexteraManifest)
-                        wc = NexteraXTPlateSample.Parse(line, fileVersion);
+                        sample = NexteraXTPlateSample.Parse(line, fileVersion);
                     else
-                        wc = PlateSample.Parse(line, fileVersion);
-                    wc.Plate = result;
-                    result._samples[wc.PlateLocation.Row - 1, wc.PlateLocation.Col - 1] = wc;
+                        sample = PlateSample.Parse(line, fileVersion);
+                    sample.Plate = result;
+                    result._samples[sample.PlateLocation.Row - 1, sample.PlateLocation.Col - 1] = sample;
                 }
             }
             result.Filepath = filepath;
@@ -121,9 +121,9 @@ namespace Sample_Sheet_Generator.DataObjects
 
                 // Samples are written in row-major order, A1..A12 then B1 and so on, and empty
                 // wells are skipped.
-                foreach (PlateSample wc in _samples)
-                    if (wc != null)
-                        wc.Serialize(sw);
+                foreach (PlateSample sample in _samples)
+                    if (sample != null)
+                        sample.Serialize(sw);
                 sw.WriteLine("[AssaySettings]");
                 foreach (AssaySettingsParamater k in _assaySettings.ParamsDictionary.Keys)
                     sw.WriteLine(k.LabelInSampleSheet + "\t" + _assaySettings.ParamsDictionary[k]);
