@@ -45,9 +45,9 @@ namespace Sample_Sheet_Generator.DataObjects
             {
                 doc.Load(reader);
                 // The root element, also when the file starts with an XML declaration.
-                XmlNode child = doc.DocumentElement;
+                XmlNode root = doc.DocumentElement;
 
-                foreach (XmlNode node in child.ChildNodes)
+                foreach (XmlNode node in root.ChildNodes)
                 {
 
                     if (node.Name != "chromosome")
@@ -71,21 +71,21 @@ namespace Sample_Sheet_Generator.DataObjects
         public static List<Genome> LoadGenomes(string genomeRepository)
         {
              List<Genome> genomes = new List<Genome>();
-            DirectoryInfo genomeDir = new DirectoryInfo(genomeRepository);
-            foreach (DirectoryInfo genomereDir in genomeDir.GetDirectories())
+            DirectoryInfo repositoryDir = new DirectoryInfo(genomeRepository);
+            foreach (DirectoryInfo genomeDir in repositoryDir.GetDirectories())
             {
-                if (genomereDir.Name.Contains("HumanRNA"))
+                if (genomeDir.Name.Contains("HumanRNA"))
                     continue;
-                FileInfo[] fastas = genomereDir.GetFiles("*.fa");
+                FileInfo[] fastas = genomeDir.GetFiles("*.fa");
                 if (fastas.Length > 0)
                 {
                     // The relative path is the full path minus the repository prefix and its
                     // separator, e.g. "C:\G" and "C:\G\hg19" give "hg19".
-                    Genome gen = new Genome(genomereDir.FullName, genomereDir.FullName.Replace(genomeRepository, "").Substring(1));
+                    Genome gen = new Genome(genomeDir.FullName, genomeDir.FullName.Replace(genomeRepository, "").Substring(1));
                     genomes.Add(gen);
                 }
                 else
-                    foreach (DirectoryInfo dir in genomereDir.GetDirectories()) // The USCS Data Structure for genomes
+                    foreach (DirectoryInfo dir in genomeDir.GetDirectories()) // The USCS Data Structure for genomes
                         foreach (DirectoryInfo dir2 in dir.GetDirectories())
                         {
                             string fasta = Path.Combine(dir2.FullName, "Sequence", "WholeGenomeFASTA"); // the pre-configured genome structure
