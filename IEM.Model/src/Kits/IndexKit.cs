@@ -25,7 +25,7 @@ namespace IEM.Model.Kits
         /// Taken from the first I7 sequence only, assuming all sequences in the kit share one
         /// length; throws if I7Indices is null or empty.
         /// </summary>
-        public int IndexCycles { get { return this.I7Indices.Values.Select(c => c).FirstOrDefault().Length; } }
+        public int IndexCycles { get { return this.I7Indices.Values.FirstOrDefault().Length; } }
 
         public bool SupportsSingleIndex
         {
@@ -142,7 +142,7 @@ namespace IEM.Model.Kits
             foreach (var childKit in this.ChildIndexKits)
             {
                 string childKitName = childKit.Item1;
-                string prefix = childKit.Item2;
+                string suffix = childKit.Item2;
 
                 if (indexKits.ContainsKey(childKitName))
                 {
@@ -164,13 +164,13 @@ namespace IEM.Model.Kits
                             // Dictionary.Add throws on a duplicate ID, so two children with the
                             // same suffix and overlapping IDs, or a second call on the same kit,
                             // fail here.
-                            this.I7Indices.Add(String.Format("{0}-{1}", kvp.Key, prefix), kvp.Value);
+                            this.I7Indices.Add(String.Format("{0}-{1}", kvp.Key, suffix), kvp.Value);
                         }
 
                     if (c.I5Indices != null)
                         foreach (var kvp in c.I5Indices)
                         {
-                            this.I5Indices.Add(String.Format("{0}-{1}", kvp.Key, prefix), kvp.Value);
+                            this.I5Indices.Add(String.Format("{0}-{1}", kvp.Key, suffix), kvp.Value);
                         }
                 }
             }
