@@ -387,12 +387,12 @@ namespace IEM.Model.SampleSheet
 
         // The column header row is written once, just before the first sample, so a sheet with no
         // samples gets an empty [Data] section.
-        bool isFirstNode = false;
+        bool headerWritten = false;
         foreach (SampleSheetSample sample in Samples)
         {
-          if (!isFirstNode)
+          if (!headerWritten)
           {
-            isFirstNode = true;
+            headerWritten = true;
             // When lanes are selectable, Lane is the first column in both the header and every
             // row.
             if (SupportLaneSelection())
@@ -453,21 +453,21 @@ namespace IEM.Model.SampleSheet
     {
       // Each key keeps the first manifest name found for it, and the keys are sorted so the
       // [Manifests] lines come out as A, B, C.
-      Dictionary<char, string> manifestSums = new Dictionary<char, string>();
+      Dictionary<char, string> manifestNames = new Dictionary<char, string>();
       foreach (SampleSheetSample sample in Samples)
       {
-        string sum = sample.Manifest;
-        if (sum == null || sum == "")
+        string manifestName = sample.Manifest;
+        if (manifestName == null || manifestName == "")
         {
-          sum = sample.NexteraManifest;
+          manifestName = sample.NexteraManifest;
         }
-        if (sum != null && sum != "" && !manifestSums.ContainsKey(sample.ManifestKey))
+        if (manifestName != null && manifestName != "" && !manifestNames.ContainsKey(sample.ManifestKey))
         {
-          manifestSums[sample.ManifestKey] = sum;
+          manifestNames[sample.ManifestKey] = manifestName;
         }
       }
 
-      List<char> chars = manifestSums.Keys.ToList();
+      List<char> chars = manifestNames.Keys.ToList();
       chars.Sort();
 
       if (chars.Count == 0)
@@ -479,7 +479,7 @@ namespace IEM.Model.SampleSheet
       writer.WriteLine("[Manifests]");
       foreach (char c in chars)
       {
-        writer.WriteLine(c.ToString() + "," + manifestSums[c] + "." + SamplePrepKit.ManifestExtension);
+        writer.WriteLine(c.ToString() + "," + manifestNames[c] + "." + SamplePrepKit.ManifestExtension);
       }
     }
 
@@ -700,8 +700,7 @@ namespace IEM.Model.SampleSheet
     #region IO
     public static SampleSheet LoadSheetFromFile(string filepath)
     {
-      SampleSheet sheet = new SampleSheet();
-      return LoadSheetFromFile(filepath, sheet);
+      return LoadSheetFromFile(filepath, new SampleSheet());
     }
 
     public static SampleSheet LoadSheetFromFile(string filepath, SampleSheet sheet)
@@ -855,8 +854,8 @@ namespace IEM.Model.SampleSheet
         // Substring(15) skips the 15 characters of "Index Adapters," so the raw text keeps any
         // commas inside the quoted kit name, which the parsed param would have cut at the first
         // comma. The surrounding quotes are then trimmed.
-        string comma = header.Lines.First(l => l.Contains("Index Adapters")).Substring(15); // Text for the index adapters column
-        IndexKit = IndexKit.GetIndexKit(comma.Trim('"'));
+        string indexAdapters = header.Lines.First(l => l.Contains("Index Adapters")).Substring(15); // Text for the index adapters column
+        IndexKit = IndexKit.GetIndexKit(indexAdapters.Trim('"'));
       }
 
       // This is built after IndexKit is set because the settings depend on the kit. Settings
@@ -1017,9 +1016,9 @@ namespace IEM.Model.SampleSheet
     {
       
       // A setting counts as true only when it exists and its value is exactly "1".
-      var xpparam = WorkflowSettings.Parameters.FirstOrDefault(p => p.Label.Equals(label, StringComparison.InvariantCultureIgnoreCase));
+      var param = WorkflowSettings.Parameters.FirstOrDefault(p => p.Label.Equals(label, StringComparison.InvariantCultureIgnoreCase));
       return
-        xpparam != null && WorkflowSettings.ParamsDictionary[xpparam] == "1";
+        param != null && WorkflowSettings.ParamsDictionary[param] == "1";
     }
   }
 }
