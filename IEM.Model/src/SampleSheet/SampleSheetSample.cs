@@ -76,10 +76,10 @@ namespace IEM.Model.SampleSheet
 			_sheet = sheet;
 			this.Lane = 1;
 
-			foreach (var kvp in _sheet.Workflow.SampleSheetFields)
+			foreach (var sheetField in _sheet.Workflow.SampleSheetFields)
 			{
-				var required = kvp.Item2;
-				var type = kvp.Item1;
+				var required = sheetField.Item2;
+				var type = sheetField.Item1;
 
 				// With no index reads, all index columns are left out, so SetValue on them is
 				// ignored.
@@ -190,8 +190,8 @@ namespace IEM.Model.SampleSheet
 
 				// Reverse-complement i5 on NextSeq/MiniSeq always, and on HiSeq 3000/4000 except
 				// for dual-index single-end runs.
-				bool fastqOnly = _sheet.IndexReads == 2 && !_sheet.PairedEnd;
-				if (!string.IsNullOrEmpty(sequence) && (_sheet.Instrument == InstrumentType.NextSeq_MiniSeq || _sheet.Instrument == InstrumentType.HiSeq3000_4000 && !fastqOnly))
+				bool dualIndexSingleEnd = _sheet.IndexReads == 2 && !_sheet.PairedEnd;
+				if (!string.IsNullOrEmpty(sequence) && (_sheet.Instrument == InstrumentType.NextSeq_MiniSeq || _sheet.Instrument == InstrumentType.HiSeq3000_4000 && !dualIndexSingleEnd))
 					sequence = SampleSheet.GetReverseComplement(sequence);
 
 				SetValue(SampleFieldType.Index2_I5_Sequence, sequence);
