@@ -112,9 +112,8 @@ namespace IEM.Model.SamplePlate
 
 		public virtual void Serialize(StreamWriter sw)
 		{
-			var vals = Fields.Select(f => f.Value);
 			// Line is the well name then each value by tab, in field order.
-			sw.WriteLine(PlateLocation + "\t" + string.Join("\t", vals));
+			sw.WriteLine(PlateLocation + "\t" + string.Join("\t", Fields.Select(f => f.Value)));
 		}
 
 		/// <summary>
