@@ -268,11 +268,11 @@ namespace IEM.Model.IO
 
             if (pf.Sections.ContainsKey(PREPKIT_INDEX_KITS))
             {
-                foreach (var ik_name in pf.Sections[PREPKIT_INDEX_KITS].Lines)
+                foreach (var indexKitName in pf.Sections[PREPKIT_INDEX_KITS].Lines)
                 {
                     // Names are trimmed so stray spaces or tabs still match. A blank line trims to
                     // "" and throws as an unknown kit.
-                    var trimmed = ik_name.Trim();
+                    var trimmed = indexKitName.Trim();
                     if (!indexKits.ContainsKey(trimmed))
                         throw new Exception(
                             String.Format("Prep workflow '{0}' references index adapters '{1}' which is not installed", 
