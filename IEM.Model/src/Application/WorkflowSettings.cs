@@ -133,16 +133,16 @@ namespace IEM.Model.Application
         /// </summary>
         public void ParseFromSampleSheet(Dictionary<string, string> data)
         {
-            foreach (string lab in data.Keys)
+            foreach (string label in data.Keys)
             {
-                WorkflowSettingsParameter param = GetParam(lab);
+                WorkflowSettingsParameter param = GetParam(label);
                 if (param != null)
                 {
                     if (param.Type == WorkflowSettingsParameterType.Bool)
                     {
                         // A bool is true only on an exact match with TrueVal; any other text,
                         // including "1", becomes "0".
-                        if (data[lab] == param.TrueVal)
+                        if (data[label] == param.TrueVal)
                         {
                             ParamsDictionary.Add(param, "1");
                         }
@@ -153,7 +153,7 @@ namespace IEM.Model.Application
                     }
                     else
                     {
-                        ParamsDictionary.Add(param, data[lab]);
+                        ParamsDictionary.Add(param, data[label]);
                     }
                 }
             }
@@ -175,12 +175,12 @@ namespace IEM.Model.Application
         /// </summary>
         public void ParseColumnHackFieldsFromSampleSheet(Dictionary<string, string> data)
         {
-            foreach (string lab in data.Keys)
+            foreach (string label in data.Keys)
             {
-                WorkflowSettingsParameter param = GetParam(lab);
+                WorkflowSettingsParameter param = GetParam(label);
                 if (param != null)
                 {
-                    _paramsDictionary.Add(param, data[lab]);
+                    _paramsDictionary.Add(param, data[label]);
                 }
             }
         }
