@@ -156,12 +156,9 @@ namespace Sample_Sheet_Generator.NewPlateWizard
       List<String> items = new List<string>();
       foreach (String key in IndexKit.AllKits.Keys)
       {
-        String lkit = key;
-        items.Add(lkit);
+        items.Add(key);
       }
       items.Sort();
-
-      int idx = 0;
 
       int padding = 15;
       int rh = 35;
@@ -183,7 +180,6 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         r.Size = new Size(0, rh);
         r.Tag = kit;
         r.CheckedChanged += rb_CheckedChanged;
-        idx++;
       }
       // Every enabled button gets checked in turn, and radio buttons in one group keep only one
       // checked, so the last enabled control ends up selected and sets SelectedKit. This assumes
@@ -203,8 +199,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
       // updates the selection.
       if (rb.Checked)
       {
-        IndexKit kit = rb.Tag as IndexKit;
-        SelectedKit = kit;
+        SelectedKit = rb.Tag as IndexKit;
       }
     }
   }
