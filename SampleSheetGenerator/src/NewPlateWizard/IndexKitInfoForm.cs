@@ -305,7 +305,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         private IndexKit SelectedKit { get; set; }
         #endregion Events and updates
 
-        private void NewPlateAssaySelectForm_Load(object sender, EventArgs e)
+        private void NewPlateIndexKitSelectForm_Load(object sender, EventArgs e)
         {
         }
 
@@ -357,7 +357,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             this.Controls.Add(this.cbIndexKit);
             this.Name = "NewPlateIndexKitSelectForm";
             this.Size = new System.Drawing.Size(900, 42);
-            this.Load += new System.EventHandler(this.NewPlateAssaySelectForm_Load);
+            this.Load += new System.EventHandler(this.NewPlateIndexKitSelectForm_Load);
             this.ResumeLayout(false);
 
         }
