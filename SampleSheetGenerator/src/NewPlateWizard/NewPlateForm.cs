@@ -93,7 +93,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                     dlg.Extension = _plate.IndexKit.ManifestExtension;
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        string name = dlg.ManifestName as string;
+                        string name = dlg.ManifestName;
                         if (name != null)
                         {
                             ((IValidator)_ManifestEditor).StandardValues = getManifests();
@@ -122,7 +122,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                     dlg.ManifestToEditPath = path;
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        string name = dlg.ManifestName as string;
+                        string name = dlg.ManifestName;
                         if (name != null)
                         {
                             ((IValidator)_ManifestEditor).StandardValues = getManifests();
@@ -394,7 +394,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             
             for (int i = 1; i <= 12; i++)
             {
-                plateGrid[1, i + 1] = (ColumnHeader)(cell = new ColumnHeader(i.ToString()));
+                plateGrid[1, i + 1] = (cell = new ColumnHeader(i.ToString()));
                 ((ColumnHeader)cell).EnableSort = false;
                 cell.EnableEdit = false;
             }
