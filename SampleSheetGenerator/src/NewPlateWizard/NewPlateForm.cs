@@ -226,9 +226,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             _I7indexEditor = new EditorComboBox(typeof(System.String), i7Indices, false);
             _I5indexEditor = new EditorComboBox(typeof(System.String), i5Indices, false);
 
-            List<string> manifests = getManifests();
-            
-            _ManifestEditor = new EditorComboBox(typeof(System.String), manifests, false);
+            _ManifestEditor = new EditorComboBox(typeof(System.String), getManifests(), false);
             ((EditorComboBox)_ManifestEditor).PreFilterSelectionEvent += new EditorComboBox.FilterHandler(SampleSheetForm_PreFilterSelectionEvent);
 
             groupBox.Text = _plate.IndexKit.Name + " Assay Plate";
@@ -440,12 +438,9 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
             cbCurrentlyDisplayed.Items.Clear();
 
-            foreach (string columnLabelOuter in _plate.Samples[0, 0].Fields.Select(f => f.ColumnLabel))
+            foreach (string columnLabel in _plate.Samples[0, 0].Fields.Select(f => f.ColumnLabel))
             {
-                string columnLabel = columnLabelOuter;
-                String suffix = "";
-                
-                cbCurrentlyDisplayed.Items.Add(columnLabel + suffix);
+                cbCurrentlyDisplayed.Items.Add(columnLabel);
                 
             }
         }
@@ -617,12 +612,10 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
 
 
-            int PlateLocationRow = sample.PlateLocation.Row;
-            int PlateLocationCol = sample.PlateLocation.Column;
             // This is the inverse of the mapping in OnValueChanged. Plate row 2, column 1 gives (2
             // - 1) * 12 + 1 = 13. The sort lookup then turns that into the row currently shown, so
             // updates still land on the right row after the user sorts the table.
-            int canonicalIndex = (PlateLocationRow - 1) * 12 + PlateLocationCol;
+            int canonicalIndex = (sample.PlateLocation.Row - 1) * 12 + sample.PlateLocation.Column;
             // The header row is never sorted, so display and canonical indices share the same
             // 1-based numbering for sample rows.
             int displayIndex = tableGrid.DisplayIndexForTrueIndex(canonicalIndex);
@@ -645,15 +638,11 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
             
 
-            int PlateLocationRow = sample.PlateLocation.Row;
-            int PlateLocationCol = sample.PlateLocation.Column;
+            int row = sample.PlateLocation.Row + 1;
+            int col = sample.PlateLocation.Column + 1;
 
-            int row = PlateLocationRow + 1;
-            int col = PlateLocationCol + 1;
-
-            int fieldInTheCombobox = cbCurrentlyDisplayed.SelectedIndex + 1;
             _selfChanging = true;
-            plateGrid[row, col].Value = sample.GetValue(fieldInTheCombobox - 1);
+            plateGrid[row, col].Value = sample.GetValue(cbCurrentlyDisplayed.SelectedIndex);
 
             if( ! sample.Valid)
                 plateGrid[row, col].VisualModel = _visualModelInvalidCell;
@@ -745,8 +734,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                 printDialog1.AllowSomePages = true;
                 printDialog1.ShowHelp = true;
                 printDialog1.Document = docToPrint;
-                DialogResult result = printDialog1.ShowDialog();
-                if (result == DialogResult.OK)
+                if (printDialog1.ShowDialog() == DialogResult.OK)
                 {
                     docToPrint.Print();
                 }
