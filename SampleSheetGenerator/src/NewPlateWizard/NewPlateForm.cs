@@ -74,14 +74,14 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             // mixed into them.
             manifests.Sort();
             // The three trailing entries must stay last and in this order;
-            // SampleSheetForm_PreFilterSelectionEvent finds them by their distance from the end.
+            // ManifestEditor_PreFilterSelectionEvent finds them by their distance from the end.
             manifests.Add("-");
             manifests.Add("New...");
             manifests.Add("Edit...");
             return manifests;
         }
 
-        private int SampleSheetForm_PreFilterSelectionEvent(int index)
+        private int ManifestEditor_PreFilterSelectionEvent(int index)
         {
             // The manifest list always ends with "-", "New..." and "Edit...", as getManifests
             // builds it, so Count-2 is "New..." and Count-1 is "Edit...".
@@ -227,7 +227,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             _I5indexEditor = new EditorComboBox(typeof(System.String), i5Indices, false);
 
             _ManifestEditor = new EditorComboBox(typeof(System.String), getManifests(), false);
-            ((EditorComboBox)_ManifestEditor).PreFilterSelectionEvent += new EditorComboBox.FilterHandler(SampleSheetForm_PreFilterSelectionEvent);
+            ((EditorComboBox)_ManifestEditor).PreFilterSelectionEvent += new EditorComboBox.FilterHandler(ManifestEditor_PreFilterSelectionEvent);
 
             groupBox.Text = _plate.IndexKit.Name + " Assay Plate";
 
@@ -497,11 +497,11 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             _selfChanging = false;
         }
 
-        private void setI5IndexForRow(Plate _plate, int plateRow, String value)
+        private void setI5IndexForRow(Plate plate, int plateRow, String value)
         {
             for (int i = 1; i <= 12; i++)
             {
-                PlateSample sample = _plate.Samples[plateRow-1, i-1];
+                PlateSample sample = plate.Samples[plateRow-1, i-1];
                 sample.SetValue(SampleFieldType.Index2_I5_ID, value);
                 setTableGridforSample(sample);
                 
@@ -509,7 +509,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             _selfChanging=true;
             // Plate cells are rewritten only when the I5 field is the one on display; otherwise
             // they show another field, and that text must stay as it is.
-            if (_plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I5_LABEL)
+            if (plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I5_LABEL)
             {
                 for (int i = 1; i <= 12; i++)
                     plateGrid[plateRow + 1, i + 1].Value = value;
@@ -518,16 +518,16 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
         }
 
-        private void setI7IndexForCol(Plate _plate, int plateCol, String value)
+        private void setI7IndexForCol(Plate plate, int plateCol, String value)
         {
             for (int i = 1; i <= 8; i++)
             {
-                PlateSample sample = _plate.Samples[i-1, plateCol-1];
+                PlateSample sample = plate.Samples[i-1, plateCol-1];
                 sample.SetValue(SampleFieldType.Index1_I7_ID, value);
                 setTableGridforSample(sample);
             }
             _selfChanging = true;
-            if (_plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I7_LABEL)
+            if (plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I7_LABEL)
             {
                 for (int i = 1; i <= 8; i++)
                     plateGrid[i + 1, plateCol + 1].Value = value;
