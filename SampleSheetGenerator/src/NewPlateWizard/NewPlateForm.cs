@@ -289,7 +289,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             {
                 String asterisk = "";
                 // An asterisk marks the columns the help tooltip describes as required.
-                if (s == FieldUIConstants.I5_LABEL || s == FieldUIConstants.I7_LABEL || s == "Sample ID" || s == "Manifest")
+                if (s == FieldUIConstants.I5_LABEL || s == FieldUIConstants.I7_LABEL || s == FieldUIConstants.SAMPLE_ID_LABEL || s == FieldUIConstants.MANIFEST_LABEL)
                     asterisk = "*";
                 tableGrid[0, nextCol++] = (cell = new ColumnHeader(s + asterisk));
                 cell.EnableEdit = false;
@@ -810,7 +810,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                 }
                 else
                 {
-                    Plate lp = Plate.Deserialize(userplate);
+                    Plate layoutPlate = Plate.Deserialize(userplate);
                     for (int row = 0; row < 8; row++)
                     {
                         for (int col = 0; col < 12; col++)
@@ -819,8 +819,8 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                             // The saved file's samples are read at every position, which relies on
                             // it having been written by buttonSaveLayout with all 96 samples
                             // present.
-                            _plate.Samples[row, col].SetValue(SampleFieldType.Index2_I5_ID, lp.Samples[row, col].GetValue(SampleFieldType.Index2_I5_ID));
-                            _plate.Samples[row, col].SetValue(SampleFieldType.Index1_I7_ID, lp.Samples[row, col].GetValue(SampleFieldType.Index1_I7_ID));
+                            _plate.Samples[row, col].SetValue(SampleFieldType.Index2_I5_ID, layoutPlate.Samples[row, col].GetValue(SampleFieldType.Index2_I5_ID));
+                            _plate.Samples[row, col].SetValue(SampleFieldType.Index1_I7_ID, layoutPlate.Samples[row, col].GetValue(SampleFieldType.Index1_I7_ID));
 
                             setTableGridforSample(_plate.Samples[row, col]);
                             setPlateGridForSample(_plate.Samples[row, col]);
