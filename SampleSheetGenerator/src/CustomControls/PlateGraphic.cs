@@ -51,7 +51,7 @@ namespace Sample_Sheet_Generator.CustomControls
         /// Draws the whole picture, sized to the control, onto any surface: the screen, a printed
         /// page or a bitmap.
         /// </summary>
-        public void drawBackground(Graphics g)
+        public void drawPlate(Graphics g)
         {
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.FillRectangle(Brushes.White, 0, 0, Width, Height);
@@ -112,13 +112,13 @@ namespace Sample_Sheet_Generator.CustomControls
         {
             Bitmap bitmap = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
             using (Graphics g = Graphics.FromImage(bitmap))
-                drawBackground(g);
+                drawPlate(g);
             Clipboard.SetImage(bitmap);
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            drawBackground(e.Graphics);
+            drawPlate(e.Graphics);
             base.OnPaint(e);
         }
 
