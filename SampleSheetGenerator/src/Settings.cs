@@ -61,14 +61,14 @@ namespace Sample_Sheet_Generator
         /// With no index reads the cycle count is left out: PlateExtension "X" gives "X0.plt", and
         /// 2 reads with 8 index cycles give "X28.plt".
         /// </summary>
-        public static string GetPlateExtension(IEM.Model.Kits.IndexKit spk, int numIndexReads)
+        public static string GetPlateExtension(IEM.Model.Kits.IndexKit indexKit, int numIndexReads)
         {
-            string ext = spk.PlateExtension;
+            string ext = indexKit.PlateExtension;
 
             if (0 == numIndexReads)
                 return ext + numIndexReads + ".plt";
             else
-                return ext + numIndexReads + spk.IndexCycles + ".plt";
+                return ext + numIndexReads + indexKit.IndexCycles + ".plt";
         }
         public static string GetPlateExtension(IEM.Model.SamplePlate.Plate plate)
         {
@@ -86,11 +86,11 @@ namespace Sample_Sheet_Generator
             using (FileStream stream = new FileStream(filepath, FileMode.Open, FileAccess.Read))
             {
                 XmlSerializer xml = new XmlSerializer(typeof(Settings));
-                Settings obj = xml.Deserialize(stream) as Settings;
+                Settings settings = xml.Deserialize(stream) as Settings;
                 // Loading also makes the stored manifest folder the one IEM.Model uses.
-                IEM.Model.Statics.ManifestRepository = obj.ManifestRepository;
+                IEM.Model.Statics.ManifestRepository = settings.ManifestRepository;
 
-                return obj;
+                return settings;
             }
         }
         #endregion // Static Methods
