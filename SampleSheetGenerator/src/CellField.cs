@@ -25,7 +25,7 @@ namespace Sample_Sheet_Generator
 
         private ICellFieldParent _parent = null;
 
-        public CellField(ICellFieldParent parent, string p_Value) : base(p_Value, typeof(string))
+        public CellField(ICellFieldParent parent, string value) : base(value, typeof(string))
         {
             _parent = parent;
             VisualModel = model;
