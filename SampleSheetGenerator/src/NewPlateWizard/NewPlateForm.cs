@@ -74,14 +74,14 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             // mixed into them.
             manifests.Sort();
             // The three trailing entries must stay last and in this order;
-            // SampleSheetForm_PreFilterSelectionEvent finds them by their distance from the end.
+            // ManifestEditor_PreFilterSelectionEvent finds them by their distance from the end.
             manifests.Add("-");
             manifests.Add("New...");
             manifests.Add("Edit...");
             return manifests;
         }
 
-        private int SampleSheetForm_PreFilterSelectionEvent(int index)
+        private int ManifestEditor_PreFilterSelectionEvent(int index)
         {
             // The manifest list always ends with "-", "New..." and "Edit...", as getManifests
             // builds it, so Count-2 is "New..." and Count-1 is "Edit...".
@@ -93,7 +93,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                     dlg.Extension = _plate.IndexKit.ManifestExtension;
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        string name = dlg.ManifestName as string;
+                        string name = dlg.ManifestName;
                         if (name != null)
                         {
                             ((IValidator)_ManifestEditor).StandardValues = getManifests();
@@ -122,7 +122,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                     dlg.ManifestToEditPath = path;
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        string name = dlg.ManifestName as string;
+                        string name = dlg.ManifestName;
                         if (name != null)
                         {
                             ((IValidator)_ManifestEditor).StandardValues = getManifests();
@@ -226,10 +226,8 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             _I7indexEditor = new EditorComboBox(typeof(System.String), i7Indices, false);
             _I5indexEditor = new EditorComboBox(typeof(System.String), i5Indices, false);
 
-            List<string> manifests = getManifests();
-            
-            _ManifestEditor = new EditorComboBox(typeof(System.String), manifests, false);
-            ((EditorComboBox)_ManifestEditor).PreFilterSelectionEvent += new EditorComboBox.FilterHandler(SampleSheetForm_PreFilterSelectionEvent);
+            _ManifestEditor = new EditorComboBox(typeof(System.String), getManifests(), false);
+            ((EditorComboBox)_ManifestEditor).PreFilterSelectionEvent += new EditorComboBox.FilterHandler(ManifestEditor_PreFilterSelectionEvent);
 
             groupBox.Text = _plate.IndexKit.Name + " Assay Plate";
 
@@ -291,7 +289,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             {
                 String asterisk = "";
                 // An asterisk marks the columns the help tooltip describes as required.
-                if (s == FieldUIConstants.I5_LABEL || s == FieldUIConstants.I7_LABEL || s == "Sample ID" || s == "Manifest")
+                if (s == FieldUIConstants.I5_LABEL || s == FieldUIConstants.I7_LABEL || s == FieldUIConstants.SAMPLE_ID_LABEL || s == FieldUIConstants.MANIFEST_LABEL)
                     asterisk = "*";
                 tableGrid[0, nextCol++] = (cell = new ColumnHeader(s + asterisk));
                 cell.EnableEdit = false;
@@ -394,7 +392,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             
             for (int i = 1; i <= 12; i++)
             {
-                plateGrid[1, i + 1] = (ColumnHeader)(cell = new ColumnHeader(i.ToString()));
+                plateGrid[1, i + 1] = (cell = new ColumnHeader(i.ToString()));
                 ((ColumnHeader)cell).EnableSort = false;
                 cell.EnableEdit = false;
             }
@@ -440,12 +438,9 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
             cbCurrentlyDisplayed.Items.Clear();
 
-            foreach (string columnLabelOuter in _plate.Samples[0, 0].Fields.Select(f => f.ColumnLabel))
+            foreach (string columnLabel in _plate.Samples[0, 0].Fields.Select(f => f.ColumnLabel))
             {
-                string columnLabel = columnLabelOuter;
-                String suffix = "";
-                
-                cbCurrentlyDisplayed.Items.Add(columnLabel + suffix);
+                cbCurrentlyDisplayed.Items.Add(columnLabel);
                 
             }
         }
@@ -502,11 +497,11 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             _selfChanging = false;
         }
 
-        private void setI5IndexForRow(Plate _plate, int plateRow, String value)
+        private void setI5IndexForRow(Plate plate, int plateRow, String value)
         {
             for (int i = 1; i <= 12; i++)
             {
-                PlateSample sample = _plate.Samples[plateRow-1, i-1];
+                PlateSample sample = plate.Samples[plateRow-1, i-1];
                 sample.SetValue(SampleFieldType.Index2_I5_ID, value);
                 setTableGridforSample(sample);
                 
@@ -514,7 +509,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
             _selfChanging=true;
             // Plate cells are rewritten only when the I5 field is the one on display; otherwise
             // they show another field, and that text must stay as it is.
-            if (_plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I5_LABEL)
+            if (plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I5_LABEL)
             {
                 for (int i = 1; i <= 12; i++)
                     plateGrid[plateRow + 1, i + 1].Value = value;
@@ -523,16 +518,16 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
         }
 
-        private void setI7IndexForCol(Plate _plate, int plateCol, String value)
+        private void setI7IndexForCol(Plate plate, int plateCol, String value)
         {
             for (int i = 1; i <= 8; i++)
             {
-                PlateSample sample = _plate.Samples[i-1, plateCol-1];
+                PlateSample sample = plate.Samples[i-1, plateCol-1];
                 sample.SetValue(SampleFieldType.Index1_I7_ID, value);
                 setTableGridforSample(sample);
             }
             _selfChanging = true;
-            if (_plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I7_LABEL)
+            if (plate.Samples[0, 0].Fields[cbCurrentlyDisplayed.SelectedIndex].ColumnLabel == FieldUIConstants.I7_LABEL)
             {
                 for (int i = 1; i <= 8; i++)
                     plateGrid[i + 1, plateCol + 1].Value = value;
@@ -617,12 +612,10 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
 
 
-            int PlateLocationRow = sample.PlateLocation.Row;
-            int PlateLocationCol = sample.PlateLocation.Column;
             // This is the inverse of the mapping in OnValueChanged. Plate row 2, column 1 gives (2
             // - 1) * 12 + 1 = 13. The sort lookup then turns that into the row currently shown, so
             // updates still land on the right row after the user sorts the table.
-            int canonicalIndex = (PlateLocationRow - 1) * 12 + PlateLocationCol;
+            int canonicalIndex = (sample.PlateLocation.Row - 1) * 12 + sample.PlateLocation.Column;
             // The header row is never sorted, so display and canonical indices share the same
             // 1-based numbering for sample rows.
             int displayIndex = tableGrid.DisplayIndexForTrueIndex(canonicalIndex);
@@ -645,15 +638,11 @@ namespace Sample_Sheet_Generator.NewPlateWizard
         {
             
 
-            int PlateLocationRow = sample.PlateLocation.Row;
-            int PlateLocationCol = sample.PlateLocation.Column;
+            int row = sample.PlateLocation.Row + 1;
+            int col = sample.PlateLocation.Column + 1;
 
-            int row = PlateLocationRow + 1;
-            int col = PlateLocationCol + 1;
-
-            int fieldInTheCombobox = cbCurrentlyDisplayed.SelectedIndex + 1;
             _selfChanging = true;
-            plateGrid[row, col].Value = sample.GetValue(fieldInTheCombobox - 1);
+            plateGrid[row, col].Value = sample.GetValue(cbCurrentlyDisplayed.SelectedIndex);
 
             if( ! sample.Valid)
                 plateGrid[row, col].VisualModel = _visualModelInvalidCell;
@@ -730,7 +719,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
         private void docToPrint_PrintPage(object sender, PrintPageEventArgs e)
         {
-            plateGraphic1.drawBackground(e.Graphics);
+            plateGraphic1.drawPlate(e.Graphics);
                 
         }
 
@@ -745,8 +734,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                 printDialog1.AllowSomePages = true;
                 printDialog1.ShowHelp = true;
                 printDialog1.Document = docToPrint;
-                DialogResult result = printDialog1.ShowDialog();
-                if (result == DialogResult.OK)
+                if (printDialog1.ShowDialog() == DialogResult.OK)
                 {
                     docToPrint.Print();
                 }
@@ -822,7 +810,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                 }
                 else
                 {
-                    Plate lp = Plate.Deserialize(userplate);
+                    Plate layoutPlate = Plate.Deserialize(userplate);
                     for (int row = 0; row < 8; row++)
                     {
                         for (int col = 0; col < 12; col++)
@@ -831,8 +819,8 @@ namespace Sample_Sheet_Generator.NewPlateWizard
                             // The saved file's samples are read at every position, which relies on
                             // it having been written by buttonSaveLayout with all 96 samples
                             // present.
-                            _plate.Samples[row, col].SetValue(SampleFieldType.Index2_I5_ID, lp.Samples[row, col].GetValue(SampleFieldType.Index2_I5_ID));
-                            _plate.Samples[row, col].SetValue(SampleFieldType.Index1_I7_ID, lp.Samples[row, col].GetValue(SampleFieldType.Index1_I7_ID));
+                            _plate.Samples[row, col].SetValue(SampleFieldType.Index2_I5_ID, layoutPlate.Samples[row, col].GetValue(SampleFieldType.Index2_I5_ID));
+                            _plate.Samples[row, col].SetValue(SampleFieldType.Index1_I7_ID, layoutPlate.Samples[row, col].GetValue(SampleFieldType.Index1_I7_ID));
 
                             setTableGridforSample(_plate.Samples[row, col]);
                             setPlateGridForSample(_plate.Samples[row, col]);
