@@ -23,10 +23,10 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             DataGridGroups.Columns[0].Name = "Genomic Target";
             DataGridGroups.Columns[0].ReadOnly = true;
 
-            DataGridViewCheckBoxColumn includeCell = new DataGridViewCheckBoxColumn();
-            DataGridGroups.Columns.Add(includeCell);
-            includeCell.HeaderText = "Include in Results";
-            includeCell.Name = "Include";
+            DataGridViewCheckBoxColumn includeColumn = new DataGridViewCheckBoxColumn();
+            DataGridGroups.Columns.Add(includeColumn);
+            includeColumn.HeaderText = "Include in Results";
+            includeColumn.Name = "Include";
 
             foreach (string groupName in GroupNames)
             {
