@@ -31,7 +31,6 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             this.SubTitle = "Sample Sheet Wizard - Instrument Selection";
 
             ThreeStateButton.PrefixForResourceString = "Sample_Sheet_Generator.Resources.Icon_";
-            Assembly executingAssemlby = System.Reflection.Assembly.GetExecutingAssembly();
         }
 
         // Default the sheet to HiSeq 3000/4000 if it does not hold a HiSeq instrument type

@@ -35,7 +35,6 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             ThreeStateButton.PrefixForResourceString = "Sample_Sheet_Generator.Resources.Icon_";
             
             // Build/locate buttons from app list
-            Assembly assembly = Assembly.GetExecutingAssembly();
             // Must match the icon size so the centering arithmetic below lands the row in the
             // middle of the group box.
             int buttonHeight = 129, buttonWidth = 96;

@@ -38,7 +38,6 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             this.SubTitle = "Sample Sheet Wizard - NovaSeq Application Selection";
 
             ThreeStateButton.PrefixForResourceString = "Sample_Sheet_Generator.Resources.Icon_";
-            Assembly executingAssemlby = System.Reflection.Assembly.GetExecutingAssembly();
 
             int _buttonHeight = 129; int _buttonWidth = 96;
 
