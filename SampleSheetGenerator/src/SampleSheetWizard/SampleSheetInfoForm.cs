@@ -327,8 +327,8 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             tbProjectName.Text = _sheet.ProjectName;
             tbDescription.Text = _sheet.Description;
             rbPairedEnd.Checked = _sheet.PairedEnd;
-            nudRead1.Value = (decimal)_sheet.NumCyclesRead1;
-            nudRead2.Value = (decimal)_sheet.NumCyclesRead2;
+            nudRead1.Value = _sheet.NumCyclesRead1;
+            nudRead2.Value = _sheet.NumCyclesRead2;
 
 
 
