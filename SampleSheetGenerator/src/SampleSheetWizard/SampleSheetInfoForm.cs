@@ -232,7 +232,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
                         if (param.Type == WorkflowSettingsParameterType.String)
                         { 
                             textBox = new TextBox();
-                            textBox.KeyPress += new KeyPressEventHandler(tbPlateID_KeyPress);
+                            textBox.KeyPress += new KeyPressEventHandler(tbRunID_KeyPress);
                         }
                         else
                             textBox = new UIElements.SequenceTextBox();
@@ -250,7 +250,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
                         workflowSpecificControls.Add(param, textBox);
                         textBox.Text = val;
                         textBox.SetBounds(110, 0, 170, 25);
-                        // A non-null Tag makes tbPlateID_KeyPress use the path character set for
+                        // A non-null Tag makes tbRunID_KeyPress use the path character set for
                         // this box.
                         if (param.Label.Contains("Folder") || param.Label.Contains("Contaminants") || param.Label.Contains("RNA"))
                             textBox.Tag = new object();
@@ -503,7 +503,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             _sheet.Description = tbDescription.Text;
         }
 
-        private void tbPlateID_KeyPress(object sender, KeyPressEventArgs e)
+        private void tbRunID_KeyPress(object sender, KeyPressEventArgs e)
         {
             char[] invalidChars = m_InvalidCharacters;
             if ((sender as Control).Tag != null)
@@ -935,7 +935,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             this.tbProjectName.Size = new System.Drawing.Size(184, 20);
             this.tbProjectName.TabIndex = 1;
             this.tbProjectName.TextChanged += new System.EventHandler(this.tbRunID_TextChanged);
-            this.tbProjectName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbPlateID_KeyPress);
+            this.tbProjectName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbRunID_KeyPress);
             // 
             // tbExperimentName
             // 
@@ -944,7 +944,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             this.tbExperimentName.Size = new System.Drawing.Size(184, 20);
             this.tbExperimentName.TabIndex = 2;
             this.tbExperimentName.TextChanged += new System.EventHandler(this.tbRunID_TextChanged);
-            this.tbExperimentName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbPlateID_KeyPress);
+            this.tbExperimentName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbRunID_KeyPress);
             // 
             // label5
             // 
@@ -962,7 +962,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             this.tbInvestigatorName.Size = new System.Drawing.Size(184, 20);
             this.tbInvestigatorName.TabIndex = 3;
             this.tbInvestigatorName.TextChanged += new System.EventHandler(this.tbRunID_TextChanged);
-            this.tbInvestigatorName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbPlateID_KeyPress);
+            this.tbInvestigatorName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbRunID_KeyPress);
             // 
             // label6
             // 
@@ -980,7 +980,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             this.tbDescription.Size = new System.Drawing.Size(184, 20);
             this.tbDescription.TabIndex = 4;
             this.tbDescription.TextChanged += new System.EventHandler(this.tbDescription_TextChanged);
-            this.tbDescription.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbPlateID_KeyPress);
+            this.tbDescription.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbRunID_KeyPress);
             // 
             // tbRunID
             // 
@@ -989,7 +989,7 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
             this.tbRunID.Size = new System.Drawing.Size(184, 20);
             this.tbRunID.TabIndex = 0;
             this.tbRunID.TextChanged += new System.EventHandler(this.tbRunID_TextChanged);
-            this.tbRunID.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbPlateID_KeyPress);
+            this.tbRunID.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbRunID_KeyPress);
             // 
             // dtpDate
             // 
