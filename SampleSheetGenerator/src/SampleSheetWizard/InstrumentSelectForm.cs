@@ -32,9 +32,9 @@ namespace Sample_Sheet_Generator.SampleSheetWizard
       // The prefix must be set before SetImages so that icons are looked up by name in this
       // assembly's embedded resources.
       ThreeStateButton.PrefixForResourceString = "Sample_Sheet_Generator.Resources.Icon_";
-      Assembly a = Assembly.GetExecutingAssembly();
-      buttonMiSeq.SetImages(a, "MiSeq");
-      buttonHiSeq.SetImages(a, "HiSeq");
+      Assembly assembly = Assembly.GetExecutingAssembly();
+      buttonMiSeq.SetImages(assembly, "MiSeq");
+      buttonHiSeq.SetImages(assembly, "HiSeq");
     }
 
     protected override void OnLoad(EventArgs e)
