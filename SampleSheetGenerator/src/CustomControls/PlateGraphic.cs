@@ -51,7 +51,7 @@ namespace Sample_Sheet_Generator.CustomControls
         /// Draws the whole picture, sized to the control, onto any surface: the screen, a printed
         /// page or a bitmap.
         /// </summary>
-        public void drawPlate(Graphics g)
+        public void drawBackground(Graphics g)
         {
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.FillRectangle(Brushes.White, 0, 0, Width, Height);
@@ -112,13 +112,13 @@ namespace Sample_Sheet_Generator.CustomControls
         {
             Bitmap bitmap = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
             using (Graphics g = Graphics.FromImage(bitmap))
-                drawPlate(g);
+                drawBackground(g);
             Clipboard.SetImage(bitmap);
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            drawPlate(e.Graphics);
+            drawBackground(e.Graphics);
             base.OnPaint(e);
         }
 

@@ -719,7 +719,7 @@ namespace Sample_Sheet_Generator.NewPlateWizard
 
         private void docToPrint_PrintPage(object sender, PrintPageEventArgs e)
         {
-            plateGraphic1.drawPlate(e.Graphics);
+            plateGraphic1.drawBackground(e.Graphics);
                 
         }
 
